@@ -1,0 +1,7 @@
+public class Common
+{
+    public Common()
+    {
+
+    }
+}
