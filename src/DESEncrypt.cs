@@ -78,7 +78,7 @@ public class DESEncrypt
 
 			mStream.WriteByte ((byte)(inputByteArray [i] ^ sbox[(sbox[x] + sbox[j]) % 256]));
 		}
-		return mStream.GetBuffer ();
+		return mStream.ToArray ();
 	}
 
 

@@ -1,0 +1,25 @@
+/// <summary>
+/// The item or combination of items active in a run; NONE (0) means no item.
+/// </summary>
+public enum ItemType
+{
+	NONE = 0,
+	MOTOR,
+	GUN,
+	XIE,
+	X2,
+	X5,
+	CLOUDE,
+	GUNANDMOTOR,
+	GUNANDXIE,
+	MOTORANDXIE,
+	GUNANDMOTORANDXIE,
+	CLOUDEANDXIE,
+	CLOUDANDGUN,
+	CLOUDANDMOTOR,
+	CLOUDANDGUNANDXIE,
+	CLOUDANDMOTORANDGUN,
+	CLOUDANDMOTORANDXIE,
+	CLOUDANDMOTORANDGUNANDXIE,
+	Empty,
+}

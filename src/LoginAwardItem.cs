@@ -1,0 +1,5 @@
+public class LoginAwardItem
+{
+	public string ItemId;
+	public int ItemCount;
+}

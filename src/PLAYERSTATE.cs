@@ -1,0 +1,6 @@
+public enum PLAYERSTATE
+{
+	ROLL,
+	JUMP,
+	COLLICTION,
+}

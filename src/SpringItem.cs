@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class SpringItem : MonoBehaviour
+{
+	public void SetJinbiVisable()
+	{
+	}
+}

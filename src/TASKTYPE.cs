@@ -1,0 +1,22 @@
+/// <summary>
+/// Child task kinds; the values are the child_task_type codes of the task XML.
+/// </summary>
+public enum TASKTYPE
+{
+	COLLECT_CORE = 1,
+	COLLECT_CORE_CENTER = 2,
+	COLLECT_ITEM = 3,
+	USE_ITEM_NUMBER_ALL = 4,
+	USE_ITEM = 5,
+	ROLL_NUMBER = 6,
+	JUMP_NUMBER = 7,
+	COLLICTION_NUMBER = 8,
+	RUN_EXPERIENCE = 9,
+	BREAK_RECORD_EXPERIENCE = 10,
+	RUN_TIME = 11,
+	COLLECT_EXPERIENCE_NOT_CORE = 12,
+	COLLECT_EXPERIENCE_NOT_ITEM = 13,
+	CONSUME_CORE = 14,
+	BUY_ITEM = 15,
+	TIME_OF_DIE = 16,
+}

@@ -1,0 +1,9 @@
+public enum TUTORIAL
+{
+	NULL,
+	LEFT,
+	RIGHT,
+	UP,
+	DOWN,
+	DOUBLECLICK,
+}

@@ -1,0 +1,4 @@
+public class TopBangRank
+{
+	public int TopBangRank_Score;
+}
