@@ -68,9 +68,51 @@ public class GameRunner : MonoBehaviour
 	public GameObject character;
 	public AudioSource bkSound;
 
+	/// <summary>
+	/// Finds the scene's parts: the runner "Player" with its item visuals and effects, the main
+	/// camera (its AudioSource is the background music) and the chaser "Fulisa".
+	/// </summary>
+	void Awake()
+	{
+		gameRunner = this;
+		animationManager = new AnimationManager();
+		generator = new CharacterGenerator();
+
+		GameObject player = GameObject.Find("Player");
+		characterController = player.GetComponent<CharacterController>();
+		chacaterSelf = player;
+		tweenPoation = player.GetComponent<TweenPosition>();
+		character = player.transform.FindChild("CharacterInit").gameObject;
+		clone_chacater = character.transform.FindChild("chacater").gameObject;
+		fly = player.transform.FindChild("fly").gameObject;
+		gun = player.transform.FindChild("gun").gameObject;
+		motor = player.transform.FindChild("motor").gameObject;
+		xie = player.transform.FindChild("xie").gameObject;
+		big_jump = player.transform.FindChild("big_jump").gameObject;
+		hitcar = player.transform.FindChild("hitcar").gameObject;
+		eatCore = player.transform.FindChild("eatCore").gameObject;
+		eat_daojusmoke = player.transform.FindChild("eat_daojusmoke").gameObject;
+		banjiao = player.transform.FindChild("banjiao").gameObject;
+
+		MainCamera = GameObject.Find("Main Camera");
+		bkSound = MainCamera.GetComponent<AudioSource>();
+
+		Fulisa = GameObject.Find("Fulisa");
+		fllowChacater = Fulisa.GetComponent<FllowChacater>();
+		fulisaStartPos = Fulisa.transform.position;
+		fulisaStartRoat = Fulisa.transform.rotation;
+	}
+
+	/// <summary>
+	/// Instantiates the prefab view path/name under parent, at that local position and rotation.
+	/// </summary>
 	public GameObject LoadPrefab(Transform parent, Vector3 position, Vector3 rotation, string name, string path)
 	{
-		return null;
+		GameObject obj = (GameObject)Instantiate(Resources.Load(path + "/" + name));
+		obj.transform.SetParent(parent, false);
+		obj.transform.localPosition = position;
+		obj.transform.localRotation = Quaternion.Euler(rotation);
+		return obj;
 	}
 
 	public IEnumerator ReplayGame()

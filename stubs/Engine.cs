@@ -31,6 +31,8 @@ namespace UnityEngine
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static readonly Queue<Frame> input = new Queue<Frame>();
 		static string pendingLevel;
+		// While a scene is built, its scripts wait to wake until every object exists, as in Unity.
+		static List<MonoBehaviour> sleeping;
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 		static readonly Dictionary<string, Type> typesByName = new Dictionary<string, Type>();
 
@@ -123,7 +125,19 @@ namespace UnityEngine
 				LoadedLevel = level;
 				Action build;
 				if (!scenes.TryGetValue(level, out build)) Report("Level '" + level + "' is not registered");
-				else build();
+				else
+				{
+					sleeping = new List<MonoBehaviour>();
+					try { build(); }
+					catch (Exception e) { LogException(e, "scene " + level); }
+					finally
+					{
+						List<MonoBehaviour> built = sleeping;
+						sleeping = null;
+						foreach (MonoBehaviour b in built)
+							if (!b.awoken && !b.destroyed && b.owner.activeInHierarchy) Awaken(b);
+					}
+				}
 			}
 		}
 
@@ -154,7 +168,8 @@ namespace UnityEngine
 			if (b != null && !go.template)
 			{
 				behaviours.Add(b);
-				if (go.activeInHierarchy) Awaken(b);
+				if (sleeping != null) sleeping.Add(b);
+				else if (go.activeInHierarchy) Awaken(b);
 			}
 			return c;
 		}
@@ -190,7 +205,7 @@ namespace UnityEngine
 				if (b == null || b.destroyed) continue;
 				if (active)
 				{
-					if (!b.awoken) Awaken(b);
+					if (!b.awoken) { if (sleeping == null || !sleeping.Contains(b)) Awaken(b); }
 					else if (b.enabled) Call(b, "OnEnable", NoArg, false);
 				}
 				else

@@ -1,0 +1,159 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+
+/// <summary>
+/// The host's part: boots the game and turns each line of input into what the device and the
+/// engine would deliver (a button's message, a swipe, a tap, the back key, a contact with map art
+/// that is blank here, time passing), then shows what is on screen as text.
+/// </summary>
+public static class Host
+{
+	static readonly Vector2 screenCentre = new Vector2(400, 240);
+
+	/// <summary>Loads the first scene and steps frames until the main menu is up (or 20 s pass).</summary>
+	public static void Boot()
+	{
+		Application.LoadLevel("Loading");
+		for (int i = 0; i < 600; i++)
+		{
+			Engine.Step();
+			if (Application.loadedLevelName == "Game" && GameUIManager.gameLoginPanel != null && GameUIManager.gameLoginPanel.activeSelf) return;
+		}
+	}
+
+	/// <summary>One event: send, swipe, tap, key, trigger, hit or wait.</summary>
+	public static void Run(string line)
+	{
+		string[] w = Words(line);
+		if (w.Length == 0) return;
+		switch (w[0])
+		{
+			case "send":
+				GameObject target = GameObject.Find(w[1]);
+				target.SendMessage(w[2], w.Length > 3 ? GameObject.Find(w[3]) : null);
+				Engine.Step();
+				break;
+			case "swipe":
+				Vector2 to = screenCentre;
+				if (w[1] == "left") to.x -= 200;
+				else if (w[1] == "right") to.x += 200;
+				else if (w[1] == "up") to.y += 200;
+				else to.y -= 200;
+				Engine.QueueInput(new[] { Finger(screenCentre, TouchPhase.Began) });
+				Engine.QueueInput(new[] { Finger(to, TouchPhase.Ended) });
+				Engine.Step(2);
+				break;
+			case "tap":
+				Engine.QueueInput(new[] { Finger(screenCentre, TouchPhase.Began) });
+				Engine.QueueInput(new[] { Finger(screenCentre, TouchPhase.Ended) });
+				Engine.Step(2);
+				break;
+			case "key":
+				Engine.QueueInput(new Touch[0], KeyCode.Escape);
+				Engine.Step();
+				break;
+			case "trigger":
+				GameRunner.characterController.gameObject.SendMessage("OnTriggerEnter", Contact(w[1]));
+				Engine.Step();
+				break;
+			case "hit":
+				GameObject art = new GameObject(w[1]);
+				GameObject part = new GameObject(w[1]) { tag = w[1] };
+				part.transform.SetParent(art.transform, false);
+				part.transform.position = GameRunner.characterController.transform.position;
+				Vector3 normal = new Vector3(Number(w[2]), Number(w[3]), Number(w[4]));
+				GameRunner.characterController.gameObject.SendMessage("OnControllerColliderHit", new ControllerColliderHit(part, normal));
+				Engine.Step();
+				break;
+			case "wait":
+				Engine.Wait(Number(w[1]));
+				break;
+			default:
+				Console.Error.WriteLine("unknown event: " + line);
+				break;
+		}
+	}
+
+	/// <summary>Words split at spaces; a quoted path may hold spaces.</summary>
+	static string[] Words(string line)
+	{
+		List<string> words = new List<string>();
+		string[] quoted = line.Trim().Split('"');
+		for (int i = 0; i < quoted.Length; i++)
+		{
+			if (i % 2 == 1) words.Add(quoted[i]);
+			else words.AddRange(quoted[i].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
+		}
+		return words.ToArray();
+	}
+
+	static Touch Finger(Vector2 at, TouchPhase phase)
+	{
+		return new Touch { fingerId = 0, position = at, phase = phase };
+	}
+
+	static float Number(string text) { return float.Parse(text, CultureInfo.InvariantCulture); }
+
+	/// <summary>
+	/// The map object the runner meets: the nearest one ahead with this tag or name, else blank
+	/// art made at the runner with that tag and name.
+	/// </summary>
+	static Collider Contact(string tagOrName)
+	{
+		Vector3 at = GameRunner.characterController.transform.position;
+		GameObject found = GameObject.FindGameObjectsWithTag(tagOrName)
+			.Concat(AllObjects().Where(o => o.name == tagOrName && o.activeInHierarchy))
+			.Where(o => o.transform.position.z >= at.z - 1f)
+			.OrderBy(o => o.transform.position.z).FirstOrDefault();
+		if (found == null)
+		{
+			found = new GameObject(tagOrName) { tag = tagOrName };
+			found.transform.position = at;
+		}
+		return found.GetComponent<Collider>() ?? found.AddComponent<Collider>();
+	}
+
+	static IEnumerable<GameObject> AllObjects()
+	{
+		Stack<Transform> open = new Stack<Transform>(Engine.Roots.Select(r => r.transform));
+		while (open.Count > 0)
+		{
+			Transform t = open.Pop();
+			yield return t.gameObject;
+			for (int i = 0; i < t.childCount; i++) open.Push(t.GetChild(i));
+		}
+	}
+
+	/// <summary>The active panels and the texts of their active labels.</summary>
+	public static string Screen()
+	{
+		StringBuilder text = new StringBuilder();
+		text.Append("--- ").Append(Application.loadedLevelName).Append(" ---\n");
+		GameObject centre = GameObject.Find(Scenes.UIRoot);
+		for (int i = 0; i < centre.transform.childCount; i++)
+		{
+			Transform panel = centre.transform.GetChild(i);
+			if (!panel.gameObject.activeSelf) continue;
+			text.Append('[').Append(panel.name).Append("]\n");
+			Labels(panel, "", text);
+		}
+		return text.ToString();
+	}
+
+	static void Labels(Transform t, string path, StringBuilder text)
+	{
+		for (int i = 0; i < t.childCount; i++)
+		{
+			Transform child = t.GetChild(i);
+			if (!child.gameObject.activeSelf) continue;
+			string at = path + child.name;
+			UILabel label = child.gameObject.GetComponent<UILabel>();
+			if (label != null && !string.IsNullOrEmpty(label.text)) text.Append("  ").Append(at).Append(": ").Append(label.text).Append('\n');
+			Labels(child, at + "/", text);
+		}
+	}
+}
