@@ -79,7 +79,7 @@ public class CharacterChange : MonoBehaviour
 
 	private void OnSuitNextBtn()
 	{
-		ChangeElement("body", false, null);
+		ChangeElement("body", true, null);
 	}
 
 	private void OnSuitPreviousBtn()

@@ -202,6 +202,10 @@ public class GameUIManager : MonoBehaviour
 		GameTaskScrollView_Grid = gameTaskPanel.transform.FindChild ("Center/Scroll View/Grid").gameObject ;
 		
 		SummaryScrollView_Grid = summaryPanel.transform.FindChild ("Center/Scroll View/Grid").gameObject;
+
+		// The shop's two tabs, which ShoppingBuyItemButton and ShoppingUpgradeItemButton toggle.
+		ShoppingItem_Buy = shoppingPanel.transform.FindChild ("Center/Buy").gameObject;
+		ShoppingItem_UpGrade = shoppingPanel.transform.FindChild ("Center/Upgread").gameObject;
 		
 		mainPanelCountDown = mainPanel.transform.FindChild("Center/CountDown").GetComponent<UILabel>();
 		

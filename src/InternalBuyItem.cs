@@ -168,9 +168,8 @@ public class InternalBuyItem : MonoBehaviour
 
             l_name.text = item.ItemName;
             l_des.text = item.ItemDescription;
-            // Unlike the shop list, this line has no null check, so it needs a player record for
-            // the item.
-            l_num.text = p_item.count.ToString();
+            // As in the shop list, no player record means none owned.
+            l_num.text = p_item == null ? "0" : p_item.count.ToString();
             s_sp.spriteName = item.ItemSprite;
         }
 

@@ -214,13 +214,13 @@ public class InternalChallenge : MonoBehaviour
 
         // Once the big reward has been claimed (isLongzhuAward 1), a count of seven or more is
         // capped at 7/7. Otherwise the raw count is shown and can go above 7.
-        if(PlayerData.GetMe().GetPlayerDataItem(((int)ITEMID.LONGZHU).ToString()).count>=7&&PlayerData.GetMe().isLongzhuAward==1)
+        if(PlayerData.GetMe().Longzhu_count>=7&&PlayerData.GetMe().isLongzhuAward==1)
         {
             longzhuCount.text = "7/7";
         }
         else
         {
-            longzhuCount.text = PlayerData.GetMe().GetPlayerDataItem(((int)ITEMID.LONGZHU).ToString()).count.ToString() + "/7";
+            longzhuCount.text = PlayerData.GetMe().Longzhu_count.ToString() + "/7";
         }
         
 

@@ -21,7 +21,7 @@ public static class Host
 		for (int i = 0; i < 600; i++)
 		{
 			Engine.Step();
-			if (Application.loadedLevelName == "Game" && GameUIManager.gameLoginPanel != null && GameUIManager.gameLoginPanel.activeSelf) return;
+			if (Application.loadedLevelName == "Game" && GameUIManager.gameLoginPanel != null && GameUIManager.gameLoginPanel.activeSelf && !GameUIManager.loadingPanel.activeSelf) return;
 		}
 	}
 
@@ -34,7 +34,9 @@ public static class Host
 		{
 			case "send":
 				GameObject target = GameObject.Find(w[1]);
-				target.SendMessage(w[2], w.Length > 3 ? GameObject.Find(w[3]) : null);
+				// The argument: an object by its path, or "=text" for a string (the Java side's calls).
+				object argument = w.Length < 4 ? null : w[3].StartsWith("=") ? (object)w[3].Substring(1) : GameObject.Find(w[3]);
+				target.SendMessage(w[2], argument);
 				Engine.Step();
 				break;
 			case "swipe":
