@@ -1,12 +1,22 @@
+using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
+using System.IO;
 
+/// <summary>
+/// Upgrade prices per item and level, keyed by item_id.
+/// </summary>
 public class ItemUpgreadManager
 {
+	private string text_name;
 	public string filePath;
+	public Dictionary<string,ItemUpgread> Item_Dictionary = new Dictionary<string,ItemUpgread>();
 
 	private ItemUpgreadManager()
 	{
 		_Me = this;
+		this.filePath = GameAttribute.GetMe().FilePath + "ItemUpgread.assetbundle";
+		this.text_name = "ItemUpgread";
 	}
 
 	private static ItemUpgreadManager _Me = new ItemUpgreadManager();
@@ -16,8 +26,16 @@ public class ItemUpgreadManager
 		return _Me;
 	}
 
+	/// <summary>
+	/// Reads the table by text_name from the "Xml" bundle; a later load replaces the table.
+	/// </summary>
 	public IEnumerator LoadFileToClass(string filePath)
 	{
-		yield break;
+		AssetBundleRequest bundle = DownLoadManager.wwwDic[AssetbundleManager.GetMe().GetName("Xml")].LoadAsync(text_name, typeof(TextAsset));
+		yield return bundle;
+		Mono.Xml.SmallXmlParser parser = new Mono.Xml.SmallXmlParser();
+		Mono.Xml.ItemUpgreadHandler handler = new Mono.Xml.ItemUpgreadHandler();
+		parser.Parse(new StringReader(bundle.asset.ToString()), handler);
+		Item_Dictionary = handler.Item_Dictionary;
 	}
 }

@@ -37,7 +37,7 @@ public class PlayerData : MonoBehaviour {
 
 	public StringBuilder xmlStr = null;
 
-	public string Name;
+	public string Name = string.Empty;
 	public string Sex;
 	public int Score;
 	public int ScoreMultiple;
