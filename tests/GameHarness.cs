@@ -37,6 +37,10 @@ public static class GameHarness
 		Engine.Errors.Clear();
 		AndroidJavaClass.Calls.Clear();
 		Type[] types = typeof(GameRunner).Assembly.GetTypes();
+		// A type first touched while its neighbours' statics are cleared would fail for good, so
+		// every initialiser runs once as the runtime runs it before anything is cleared.
+		foreach (Type t in types)
+			if (!t.IsGenericTypeDefinition) System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(t.TypeHandle);
 		foreach (Type t in types)
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
 				if (!f.IsLiteral && !f.IsInitOnly && !t.IsGenericTypeDefinition) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
@@ -44,7 +48,17 @@ public static class GameHarness
 		var pending = new System.Collections.Generic.List<Type>(Array.FindAll(types, t => t.TypeInitializer != null && !t.IsGenericTypeDefinition));
 		for (int round = 0; pending.Count > 0 && round < 5; round++)
 			foreach (Type t in pending.ToArray())
-				try { t.TypeInitializer.Invoke(null, null); pending.Remove(t); } catch (TargetInvocationException) { }
+				try { RunInitializer(t); pending.Remove(t); } catch (TargetInvocationException) { }
+	}
+
+	/// <summary>Runs a type's static initialiser again (reflection's Invoke on it does nothing).</summary>
+	static void RunInitializer(Type t)
+	{
+		System.Reflection.Emit.DynamicMethod init = new System.Reflection.Emit.DynamicMethod("init", null, Type.EmptyTypes, t.Module, true);
+		System.Reflection.Emit.ILGenerator il = init.GetILGenerator();
+		il.Emit(System.Reflection.Emit.OpCodes.Call, t.TypeInitializer);
+		il.Emit(System.Reflection.Emit.OpCodes.Ret);
+		init.Invoke(null, null);
 	}
 
 	public static void Do(string hostEvent) { Host.Run(hostEvent); }
