@@ -35,6 +35,9 @@ public class MenuTests
 		return item == null ? 0 : item.count;
 	}
 
+	/// <summary>The prefab view an object was made from.</summary>
+	static string View(Transform t) { return t.name.Replace("(Clone)", ""); }
+
 	static bool Called(string call) { return AndroidJavaClass.Calls.Any(c => c.EndsWith("." + call)); }
 
 	const string Shop = "Shopping/Center/Buy/Scroll View/Table/";
@@ -136,7 +139,7 @@ public class MenuTests
 		CompleteTaskGroup();
 		Do("wait 0.1", "send GameUIManager GameLoginTaskButton");
 		Assert.Equal("2", Label("GameTask/Center/TaskLeavelNumberText"));
-		Assert.Equal(GameTaskManager.GetMe().GetFirstTask().ChildTask_List[0].Description, Label("GameTask/Center/Scroll View/Grid/TaskItem(Clone)/TaskContentText"));
+		Assert.Equal(GameTaskManager.GetMe().GetFirstTask().ChildTask_List[0].Description, UI("GameTask/Center/Scroll View/Grid").transform.GetChild(0).FindChild("TaskContentText").GetComponent<UILabel>().text);
 		Assert.Equal("0%", Label("GameTask/Center/Progress Bar/Text"));
 		Assert.Empty(Engine.Errors);
 	}
@@ -438,17 +441,17 @@ public class MenuTests
 		Assert.Equal(1 + tiers + rivals + 1, rows.Length);
 
 		Transform me = rows[0];
-		Assert.Equal("Top_Me(Clone)", me.name);
+		Assert.Equal("Top_Me", View(me));
 		Assert.Equal("ME", me.FindChild("name").GetComponent<UILabel>().text);
 		Assert.Equal("9,000", me.FindChild("number").GetComponent<UILabel>().text);
 		int rank = 1 + Me.topBangRank_list.Count(r => r.TopBangRank_Score > 9000);
 		Assert.Equal(rank.ToString(), me.FindChild("top").GetComponent<UILabel>().text);
 
 		// Each tier's header, then its scores from the highest down; "Me" once among them.
-		Transform[] headers = rows.Where(r => r.name == "Top1(Clone)").ToArray();
+		Transform[] headers = rows.Where(r => View(r) == "Top1").ToArray();
 		Assert.Equal(Enumerable.Range(1, tiers).Select(j => j.ToString()), headers.Select(h => h.FindChild("number").GetComponent<UILabel>().text));
 		Assert.Equal(Me.GetTopRank(1).rank_best.ToString("#,##"), headers[0].FindChild("best").GetComponent<UILabel>().text);
-		Transform[] scores = rows.Where(r => r.name == "Top1_Item(Clone)").ToArray();
+		Transform[] scores = rows.Where(r => View(r) == "Top1_Item").ToArray();
 		int[] listed = scores.Select(s => int.Parse(s.FindChild("number").GetComponent<UILabel>().text.Replace(",", ""))).ToArray();
 		Assert.Equal(listed.OrderByDescending(s => s), listed);
 		Assert.Single(scores, s => s.FindChild("label_47").GetComponent<UILabel>().text == "Me");
