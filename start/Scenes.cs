@@ -86,6 +86,9 @@ public static class Scenes
 
 		Make("CharacterCamera", typeof(UIViewport));
 		Make("CharacterCamera/FX Fireworks 2");
-		Make("CharacterConfig", typeof(CharacterChange), typeof(CharacterControl));
+		Make("CharacterConfig", typeof(CharacterChange));
+		// On its own object: a button's message reaches every script on the object it is sent to,
+		// and CharacterChange has handlers of the same names (so each part would step twice).
+		Make("CharacterControl", typeof(CharacterControl));
 	}
 }
