@@ -624,8 +624,8 @@ public class PlayerData : MonoBehaviour {
 				}
 				break;
 			case TASKTYPE.COLLECT_EXPERIENCE_NOT_ITEM:
-				// Counts only while no item, multiplier or star bonus is active.
-				if(Item_Type==ItemType.Empty && multiple==1 && AddStar==0){
+				// Counts only while no item (NONE), multiplier or star bonus is active.
+				if(Item_Type==ItemType.NONE && multiple==1 && AddStar==0){
 					PlayerDataTask playerDataTask4 = GetPlayerDataTask(childTask.ID);
 					playerDataTask4.TaskCompliedNumber += number;
 				}

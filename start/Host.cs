@@ -21,7 +21,7 @@ public static class Host
 		for (int i = 0; i < 600; i++)
 		{
 			Engine.Step();
-			if (Application.loadedLevelName == "Game" && GameUIManager.gameLoginPanel != null && GameUIManager.gameLoginPanel.activeSelf) return;
+			if (Application.loadedLevelName == "Game" && GameUIManager.gameLoginPanel != null && GameUIManager.gameLoginPanel.activeSelf && !GameUIManager.loadingPanel.activeSelf) return;
 		}
 	}
 
