@@ -398,6 +398,8 @@ public class GameRunner : MonoBehaviour
 	public IEnumerator ReplayGame()
 	{
 		bool relive = GameAttribute.GetMe().isReplayGame;
+		// ReSetMap keeps score and distance while isRelive is set; a new run starts them over.
+		GameAttribute.GetMe().isRelive = relive;
 		tweenPoation.enabled = false;
 		characterController.enabled = true;
 		characterController.transform.position = startPosition;

@@ -99,15 +99,15 @@ public static class Host
 	static float Number(string text) { return float.Parse(text, CultureInfo.InvariantCulture); }
 
 	/// <summary>
-	/// The map object the runner meets: the nearest one ahead with this tag or name, else blank
-	/// art made at the runner with that tag and name.
+	/// The map object the runner meets: the nearest one ahead with this tag or name (not the
+	/// runner's or the camera's own parts, such as the runner's "gun"), else blank art made at the runner with that tag and name.
 	/// </summary>
 	static Collider Contact(string tagOrName)
 	{
 		Vector3 at = GameRunner.characterController.transform.position;
 		GameObject found = GameObject.FindGameObjectsWithTag(tagOrName)
 			.Concat(AllObjects().Where(o => o.name == tagOrName && o.activeInHierarchy))
-			.Where(o => o.transform.position.z >= at.z - 1f)
+			.Where(o => o.transform.position.z >= at.z - 1f && o.transform.root != GameRunner.characterController.transform && o.transform.root != GameRunner.MainCamera.transform)
 			.OrderBy(o => o.transform.position.z).FirstOrDefault();
 		if (found == null)
 		{
