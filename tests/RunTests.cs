@@ -393,6 +393,18 @@ public class RunTests
 	}
 
 	[Fact]
+	public void TheSpeedGrowsEveryTenSegmentsUpToTwelve()
+	{
+		Play();
+		Assert.Equal(10, GameRunner.gameRunner.player_Speed_Out);
+		RunTo(601);
+		Assert.Equal(11, GameRunner.gameRunner.player_Speed_Out);
+		RunTo(1900);
+		Assert.Equal(12, GameRunner.gameRunner.player_Speed_Out);
+		Assert.Equal(12f, GameRunner.player_speed);
+	}
+
+	[Fact]
 	public void AnItemTakenAgainWhileHeldOnlyRestartsItsBar()
 	{
 		Play();
@@ -420,9 +432,12 @@ public class RunTests
 	}
 
 	[Fact]
-	public void AReliveKeepsScoreAndDistanceAndGoingHomeClearsThem()
+	public void AReliveKeepsScoreAndDistanceAndANewRunStartsThemAndItsOwnTasksOver()
 	{
 		Play();
+		GameTaskManager.GetMe().GetFirstTask().ChildTask_List.First(c => c.ID == "102").IsOnceTime = "1";
+		Do("swipe up");
+		Do("swipe down");
 		Do("tap");
 		Do("tap");
 		RunTo(20);
@@ -437,6 +452,11 @@ public class RunTests
 		Do("send GameUIManager gameExitButton");
 		Assert.Equal(0, Player.Score);
 		Assert.Equal(0, Player.distance);
+		// Only the jumps were asked for within one run.
+		Do("wait 0.1");
+		Assert.Equal(0, Player.GetPlayerDataTask("102").TaskCompliedNumber);
+		Assert.Equal(1, Player.GetPlayerDataTask("103").TaskCompliedNumber);
+		Assert.Equal(0f, Player.time);
 	}
 
 	[Fact]
