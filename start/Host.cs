@@ -21,7 +21,7 @@ public static class Host
 		for (int i = 0; i < 600; i++)
 		{
 			Engine.Step();
-			if (Application.loadedLevelName == "Game" && GameUIManager.gameLoginPanel != null && GameUIManager.gameLoginPanel.activeSelf && !GameUIManager.loadingPanel.activeSelf) return;
+			if (Application.loadedLevelName == "Game" && GameUIManager.isLoadXml && !GameUIManager.loadingPanel.activeSelf) return;
 		}
 	}
 
@@ -99,8 +99,9 @@ public static class Host
 	static float Number(string text) { return float.Parse(text, CultureInfo.InvariantCulture); }
 
 	/// <summary>
-	/// The map object the runner meets: the nearest one ahead with this tag or name (not the
-	/// runner's or the camera's own parts, such as the runner's "gun"), else blank art made at the runner with that tag and name.
+	/// The map object the runner meets: the nearest one ahead with this tag or name (not a part of
+	/// the runner or the camera, such as the runner's "gun"), else blank art made at the runner
+	/// with that tag and name.
 	/// </summary>
 	static Collider Contact(string tagOrName)
 	{
