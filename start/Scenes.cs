@@ -81,7 +81,10 @@ public static class Scenes
 		camera.transform.position = new Vector3(0, 2.5f, -4f);
 
 		GameObject chaser = Make("Fulisa", typeof(FllowChacater), typeof(Animation));
-		chaser.GetComponent<FllowChacater>().character = player.transform;
+		FllowChacater chase = chaser.GetComponent<FllowChacater>();
+		chase.character = player.transform;
+		chase.y = 0.8f;
+		chase.z = -4f;
 		chaser.transform.position = new Vector3(0, 0, -4f);
 
 		Make("CharacterCamera", typeof(UIViewport));
