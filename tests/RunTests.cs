@@ -472,11 +472,18 @@ public class RunTests
 		Engine.Step();
 		Assert.Equal(new[] { "1_niao-2", "1_shoes", "2_body", "4_head" }, character.transform.Cast<Transform>().Select(t => t.name).OrderBy(n => n).ToArray());
 
+		// A random config gives a new character one part in each category.
+		config.GetComponent<CharacterControl>().OnMaleButton();
+		Engine.Step();
+		Assert.False(GameRunner.newCharacterRequested);
+		Assert.False(character);
+		string[] parts = GameObject.Find("CharacterInit/chacater/(Clone)").transform.Cast<Transform>().Select(t => t.name.Substring(2)).OrderBy(n => n).ToArray();
+		Assert.Equal(new[] { "body", "head", "shoes" }, parts);
+
 		Player.Name = "2";
 		GameRunner.usingLatestConfig = false;
 		GameRunner.newCharacterRequested = true;
 		Engine.Step();
-		Assert.False(GameRunner.newCharacterRequested);
 		Assert.Equal(new[] { "2_body", "2_head", "2_shoes" }, GameObject.Find("CharacterInit/chacater/2(Clone)").transform.Cast<Transform>().Select(t => t.name).OrderBy(n => n).ToArray());
 	}
 }
