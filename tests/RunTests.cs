@@ -466,14 +466,15 @@ public class RunTests
 		GameObject character = GameObject.Find("CharacterInit/chacater/(Clone)");
 		Assert.Equal(new[] { "1_body", "1_head", "1_shoes" }, character.transform.Cast<Transform>().Select(t => t.name).OrderBy(n => n).ToArray());
 		GameObject config = GameObject.Find("CharacterConfig");
-		config.GetComponent<CharacterControl>().OnSuitNextBtn();
-		config.GetComponent<CharacterControl>().OnFacePreviousBtn();
+		CharacterControl control = GameObject.Find("CharacterControl").GetComponent<CharacterControl>();
+		control.OnSuitNextBtn();
+		control.OnFacePreviousBtn();
 		config.GetComponent<CharacterChange>().ChangeElement("niao", "1_niao-2");
 		Engine.Step();
 		Assert.Equal(new[] { "1_niao-2", "1_shoes", "2_body", "4_head" }, character.transform.Cast<Transform>().Select(t => t.name).OrderBy(n => n).ToArray());
 
 		// A random config gives a new character one part in each category.
-		config.GetComponent<CharacterControl>().OnMaleButton();
+		control.OnMaleButton();
 		Engine.Step();
 		Assert.False(GameRunner.newCharacterRequested);
 		Assert.False(character);
