@@ -35,6 +35,8 @@ public class RunTests
 
 	static string Label(string path) { return GameObject.Find(Scenes.UIRoot + "/Main/" + path).GetComponent<UILabel>().text; }
 
+	static string Summary(string path) { return GameObject.Find(Scenes.UIRoot + "/Summary/Center/" + path).GetComponent<UILabel>().text; }
+
 	static GameObject Bar(ItemType type) { return GameUIManager.progressList.FirstOrDefault(p => p.name == type.ToString() && p.activeSelf); }
 
 	[Fact]
@@ -299,7 +301,7 @@ public class RunTests
 	}
 
 	[Fact]
-	public void PayingAtTheCountdownRunsOnAndItsEndShowsTheRecord()
+	public void PayingAtTheCountdownRunsOnAndItsEndShowsTheRecordTheTallyAndReplayOrHome()
 	{
 		Play();
 		RunTo(20);
@@ -316,6 +318,25 @@ public class RunTests
 		Assert.True(GameUIManager.breakRecordPanel.activeSelf);
 		Assert.Equal(Player.distance.ToString(), GameObject.Find(Scenes.UIRoot + "/BreakRecordPanel/Top/distance").GetComponent<UILabel>().text);
 		Assert.True(GameObject.Find("CharacterInit/chacater/" + Player.Name + "(Clone)").GetComponent<Animation>().IsPlaying("gaoxing"));
+		Do("send GameUIManager CloseBreakRecordPanel");
+		Assert.True(GameUIManager.summaryPanel.activeSelf);
+		Do("wait 1");
+		// The tally has counted this run's points onto the total and its distance.
+		Assert.Equal(Player.Score.ToString("#,###"), Summary("addscore"));
+		Assert.Equal(Player.TotleScore.ToString("#,###"), Summary("gold/score"));
+		Assert.Equal(Player.distance.ToString("#,###"), Summary("experienceLabel"));
+
+		Do("send GameUIManager SummaryReturnButton");
+		Do("wait 1.7");
+		Assert.True(GameAttribute.GetMe().isPlaying);
+		Assert.Equal(0, Player.Score);
+		Assert.True(Runner.position.z < 5);
+		Do("trigger die");
+		Do("wait 5");
+		Assert.True(GameUIManager.summaryPanel.activeSelf);
+		Do("send GameUIManager SummaryHomeButton");
+		Assert.True(GameUIManager.gameLoginPanel.activeSelf);
+		Assert.Equal(GameRunner.PlayerState.stand, GameRunner.playerState);
 
 		// With a capsule in hand its panel opens instead.
 		Play();
@@ -353,6 +374,7 @@ public class RunTests
 		Assert.Equal(0f, Runner.position.z);
 		Assert.Equal(GameRunner.PlayerState.stand, GameRunner.playerState);
 		Assert.Equal(0, Player.Score);
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -465,16 +487,14 @@ public class RunTests
 		Boot();
 		GameObject character = GameObject.Find("CharacterInit/chacater/(Clone)");
 		Assert.Equal(new[] { "1_body", "1_head", "1_shoes" }, character.transform.Cast<Transform>().Select(t => t.name).OrderBy(n => n).ToArray());
-		GameObject config = GameObject.Find("CharacterConfig");
-		config.GetComponent<CharacterControl>().OnSuitNextBtn();
-		config.GetComponent<CharacterControl>().OnFacePreviousBtn();
-		config.GetComponent<CharacterChange>().ChangeElement("niao", "1_niao-2");
+		Do("send CharacterControl OnSuitNextBtn");
+		Do("send CharacterControl OnFacePreviousBtn");
+		GameObject.Find("CharacterConfig").GetComponent<CharacterChange>().ChangeElement("niao", "1_niao-2");
 		Engine.Step();
 		Assert.Equal(new[] { "1_niao-2", "1_shoes", "2_body", "4_head" }, character.transform.Cast<Transform>().Select(t => t.name).OrderBy(n => n).ToArray());
 
 		// A random config gives a new character one part in each category.
-		config.GetComponent<CharacterControl>().OnMaleButton();
-		Engine.Step();
+		Do("send CharacterControl OnMaleButton");
 		Assert.False(GameRunner.newCharacterRequested);
 		Assert.False(character);
 		string[] parts = GameObject.Find("CharacterInit/chacater/(Clone)").transform.Cast<Transform>().Select(t => t.name.Substring(2)).OrderBy(n => n).ToArray();
