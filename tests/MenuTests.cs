@@ -515,6 +515,21 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void TheCharacterScreensSuitButtonsStepTheBodyForwardAndBack()
+	{
+		Boot();
+		ChacaterItem[] all = ChacaterConfig.GetMe().Chacater_Dictionary.Values.ToArray();
+		Transform character = GameRunner.clone_chacater.transform.GetChild(0);
+		Func<string[]> parts = () => character.Cast<Transform>().Select(t => t.name).ToArray();
+		Assert.Contains(all[0].player_body, parts());
+		Do("send GameUIManager LoadCharacterCustom", "send CharacterConfig OnSuitNextBtn");
+		Assert.Contains(all[1].player_body, parts());
+		Do("send CharacterConfig OnSuitPreviousBtn", "send CharacterConfig OnSuitPreviousBtn");
+		Assert.Contains(all[all.Length - 1].player_body, parts());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void ALockedCharacterNeedsItsPriceAndAnUnlockedOneSwitchesAtOnce()
 	{
 		Boot();
