@@ -85,9 +85,7 @@ public class InternalGameTask : MonoBehaviour {
 
         ScoreLabel.text = PlayerData.GetMe().Score.ToString("#,##");
 
-        // A profile that never held a longzhu has no entry for it: the count shows as 0 does.
-        PlayerDataItem longzhu = PlayerData.GetMe().GetPlayerDataItem(((int)ITEMID.LONGZHU).ToString());
-        this.longzhucount.text = (longzhu == null ? 0 : longzhu.count).ToString("#,##");
+        this.longzhucount.text = PlayerData.GetMe().Longzhu_count.ToString("#,##");
 
 
         // Before the best distance is passed, the label shows the distance remaining to it. After
