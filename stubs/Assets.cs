@@ -90,7 +90,6 @@ namespace UnityEngine
 			this.url = url;
 			string file = LocalPath(url);
 			if (File.Exists(file)) data = File.ReadAllBytes(file);
-			else error = "Couldn't open file " + file;
 		}
 
 		/// <summary>jar:file://X!/assets/Y is the APK's assets folder, here X/assets/Y.</summary>
@@ -105,8 +104,6 @@ namespace UnityEngine
 		}
 
 		public string url { get; private set; }
-		public string error { get; private set; }
-		public bool isDone { get { return true; } }
 		public byte[] bytes { get { return data; } }
 		public string text { get { return data == null ? null : new TextAsset(url, data).text; } }
 		public AssetBundle assetBundle { get { return data == null ? null : AssetBundle.CreateFromMemory(data).assetBundle; } }

@@ -73,7 +73,7 @@ namespace UnityEngine
 
 		public static IEnumerable<GameObject> Roots { get { return roots.Where(r => !r.destroyed); } }
 
-		public static void Log(string message) { LogWriter.WriteLine(message); }
+		internal static void Log(string message) { LogWriter.WriteLine(message); }
 
 		#endregion
 
@@ -393,7 +393,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>A script or component type by its class name, from any loaded assembly.</summary>
-		public static Type TypeNamed(string name)
+		internal static Type TypeNamed(string name)
 		{
 			Type found;
 			if (typesByName.TryGetValue(name, out found)) return found;
@@ -466,9 +466,7 @@ namespace UnityEngine
 			invokes.Add(new Pending { owner = b, method = method, due = Time.time + delay });
 		}
 
-		internal static void CancelInvoke(MonoBehaviour b) { invokes.RemoveAll(p => p.owner == b); }
-
-		public static void LogException(Exception e, string where)
+		internal static void LogException(Exception e, string where)
 		{
 			string text = "Exception in " + where + ": " + e;
 			Errors.Add(text);

@@ -77,8 +77,6 @@ namespace UnityEngine
 			return true;
 		}
 
-		public string playing { get { return current == null ? null : current.name; } }
-
 		public bool isPlaying { get { return current != null && IsPlaying(current.name); } }
 
 		public bool IsPlaying(string name)

@@ -43,8 +43,6 @@ public abstract class UITweener : MonoBehaviour
 
 	public Style style = Style.Once;
 	public float duration = 1f;
-	/// <summary>As in NGUI, tweens run on real time, so they move while the game is paused.</summary>
-	public bool ignoreTimeScale = true;
 	public GameObject eventReceiver;
 	public string callWhenFinished;
 
@@ -60,7 +58,8 @@ public abstract class UITweener : MonoBehaviour
 
 	void Update()
 	{
-		float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
+		// As NGUI's tweens (ignoreTimeScale), on real time: they move while the game is paused.
+		float delta = Time.unscaledDeltaTime;
 		factor += (duration > 0f ? delta / duration : 1f) * direction;
 		if (style == Style.Loop && factor > 1f)
 		{

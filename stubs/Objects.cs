@@ -71,9 +71,7 @@ namespace UnityEngine
 		internal bool awoken, started;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 		public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time); }
-		public void CancelInvoke() { Engine.CancelInvoke(this); }
 	}
 
 	public sealed class GameObject : Object
@@ -157,7 +155,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get { return local; } set { local = value; } }
 		public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
 		public Vector3 localScale { get { return scale; } set { scale = value; } }
-		public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
 
 		public Vector3 position
 		{
@@ -169,8 +166,6 @@ namespace UnityEngine
 			get { return parentTransform == null ? localRot : parentTransform.rotation * localRot; }
 			set { localRot = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Vector3 TransformPoint(Vector3 point)
 		{
@@ -202,12 +197,10 @@ namespace UnityEngine
 		public Transform GetChild(int index) { return children[index]; }
 
 		public void Rotate(Vector3 eulerAngles) { localRot = localRot * Quaternion.Euler(eulerAngles); }
-		public void Translate(Vector3 translation) { position = position + rotation * translation; }
 
 		// Unity 4's FindChild: a path of child names below this transform. A missing part is a
 		// placeholder made on the spot (see Engine.Find).
 		public Transform FindChild(string name) { return Engine.FindChild(this, name); }
-		public Transform Find(string name) { return Engine.FindChild(this, name); }
 
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 	}

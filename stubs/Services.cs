@@ -20,10 +20,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>Loads here complete at once; a coroutine yielding one resumes on the next frame.</summary>
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone { get { return true; } }
-	}
+	public class AsyncOperation : YieldInstruction { }
 
 	public static class Time
 	{
@@ -69,8 +66,6 @@ namespace UnityEngine
 		static KeyCode[] down = new KeyCode[0];
 
 		public static Touch[] touches { get { return (Touch[])current.Clone(); } }
-		public static int touchCount { get { return current.Length; } }
-		public static Touch GetTouch(int index) { return current[index]; }
 		public static bool GetKeyDown(KeyCode key) { return Array.IndexOf(down, key) >= 0; }
 
 		internal static void Apply(Touch[] touches, KeyCode[] keys)
@@ -80,7 +75,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum RuntimePlatform { WindowsEditor = 7, Android = 11 }
+	public enum RuntimePlatform { Android = 11 }
 
 	public enum SystemLanguage
 	{
