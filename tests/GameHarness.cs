@@ -16,6 +16,7 @@ public static class GameHarness
 	{
 		Engine.PersistentDataPath = SaveFolder;
 		Directory.CreateDirectory(SaveFolder);
+		AppDomain.CurrentDomain.ProcessExit += (sender, e) => Directory.Delete(SaveFolder, true);
 		Engine.LogWriter = TextWriter.Null;
 	}
 
