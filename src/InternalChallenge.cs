@@ -336,9 +336,7 @@ public class InternalChallenge : MonoBehaviour
     /// </summary>
     private void GetChallengeItem()
     {
-        PlayerDataItem playerItem = PlayerData.GetMe().GetPlayerDataItem(((int)ITEMID.LONGZHU).ToString());
-
-        if (playerItem.count >= 7&&PlayerData.GetMe().isLongzhuAward==0)
+        if (PlayerData.GetMe().Longzhu_count >= 7&&PlayerData.GetMe().isLongzhuAward==0)
         {
             PlayerData.GetMe().isLongzhuAward = 1;
             GameAttribute.GetMe().isBigCapsule = true;

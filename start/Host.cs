@@ -63,12 +63,8 @@ public static class Host
 				Engine.Step();
 				break;
 			case "hit":
-				GameObject art = new GameObject(w[1]);
-				GameObject part = new GameObject(w[1]) { tag = w[1] };
-				part.transform.SetParent(art.transform, false);
-				part.transform.position = GameRunner.characterController.transform.position;
 				Vector3 normal = new Vector3(Number(w[2]), Number(w[3]), Number(w[4]));
-				GameRunner.characterController.gameObject.SendMessage("OnControllerColliderHit", new ControllerColliderHit(part, normal));
+				GameRunner.characterController.gameObject.SendMessage("OnControllerColliderHit", new ControllerColliderHit(Contact(w[1]).gameObject, normal));
 				Engine.Step();
 				break;
 			case "wait":
@@ -102,8 +98,8 @@ public static class Host
 
 	/// <summary>
 	/// The map object the runner meets: the nearest one ahead with this tag or name (not a part of
-	/// the runner or the camera, such as the runner's "gun"), else blank art made at the runner
-	/// with that tag and name.
+	/// the runner or the camera, such as the runner's "gun"), else a part of blank art made at the
+	/// runner with that tag and name. It always has a collider.
 	/// </summary>
 	static Collider Contact(string tagOrName)
 	{
@@ -115,6 +111,7 @@ public static class Host
 		if (found == null)
 		{
 			found = new GameObject(tagOrName) { tag = tagOrName };
+			found.transform.SetParent(new GameObject(tagOrName).transform, false);
 			found.transform.position = at;
 		}
 		return found.GetComponent<Collider>() ?? found.AddComponent<Collider>();

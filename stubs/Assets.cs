@@ -81,7 +81,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class WWW : IDisposable
+	public class WWW
 	{
 		readonly byte[] data;
 
@@ -107,7 +107,6 @@ namespace UnityEngine
 		public byte[] bytes { get { return data; } }
 		public string text { get { return data == null ? null : new TextAsset(url, data).text; } }
 		public AssetBundle assetBundle { get { return data == null ? null : AssetBundle.CreateFromMemory(data).assetBundle; } }
-		public void Dispose() { }
 	}
 
 	public static class Resources

@@ -39,7 +39,7 @@ public class UIViewport : MonoBehaviour
 
 public abstract class UITweener : MonoBehaviour
 {
-	public enum Style { Once, Loop, PingPong }
+	public enum Style { Once, PingPong }
 
 	public Style style = Style.Once;
 	public float duration = 1f;
@@ -61,11 +61,7 @@ public abstract class UITweener : MonoBehaviour
 		// As NGUI's tweens (ignoreTimeScale), on real time: they move while the game is paused.
 		float delta = Time.unscaledDeltaTime;
 		factor += (duration > 0f ? delta / duration : 1f) * direction;
-		if (style == Style.Loop && factor > 1f)
-		{
-			factor -= (int)factor;
-		}
-		else if (style == Style.PingPong && (factor > 1f || factor < 0f))
+		if (style == Style.PingPong && (factor > 1f || factor < 0f))
 		{
 			factor = factor > 1f ? 2f - factor : -factor;
 			direction = -direction;

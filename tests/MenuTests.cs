@@ -320,7 +320,8 @@ public class MenuTests
 		Assert.Equal(score, Me.TotleScore);
 		Assert.False(Active("OpenBoxPanel"));
 
-		// Fewer than seven longzhu, or the big capsule already given: nothing.
+		// No longzhu at all, fewer than seven, or the big capsule already given: nothing.
+		Do("send Challenge GetChallengeItem");
 		Me.AddItemToPlayerData(ITEMID.LONGZHU, 6);
 		Do("send Challenge GetChallengeItem");
 		Assert.Equal(0, Me.isLongzhuAward);

@@ -135,20 +135,23 @@ public class RunTests
 		Do("wait 1");
 		Assert.Equal(GameAttribute.GetMe().turial_pos.z, Runner.position.z, 0);
 
-		Do("trigger Up");
-		Assert.True(ui.TutorialUp.activeSelf);
-		Do("trigger Down");
-		Assert.True(ui.TutorialDown.activeSelf);
-		Do("trigger DoubleClick");
-		Assert.Equal("Tap twice to ride your board.", ui.Tutorial_Text.text);
-		Do("tap");
-		Do("tap");
-		// The tutorial's board is free.
-		Assert.Equal(ItemType.MOTOR, Player.Item_Type);
-		Assert.Equal(10, Player.GetPlayerDataItem("6").count);
-		Do("trigger TutorialOver");
+		// The other zones as the runner meets them along the road.
+		foreach (Transform zone in GameObject.Find("Tutorial").transform.Cast<Transform>().Where(t => t.position.z > 16).OrderBy(t => t.position.z).ToArray())
+		{
+			Do("trigger " + zone.name);
+			if (zone.name == "Up") Assert.True(ui.TutorialUp.activeSelf);
+			if (zone.name == "Down") Assert.True(ui.TutorialDown.activeSelf);
+			if (zone.name != "DoubleClick") continue;
+			Assert.Equal("Tap twice to ride your board.", ui.Tutorial_Text.text);
+			Do("tap");
+			Do("tap");
+			// The tutorial's board is free.
+			Assert.Equal(ItemType.MOTOR, Player.Item_Type);
+			Assert.Equal(10, Player.GetPlayerDataItem("6").count);
+		}
 		Assert.Equal(0, PlayerData.isTutorial);
 		Assert.Equal("Well done! You are ready to run.", ui.Tutorial_Text.text);
+		Assert.True(ui.Tutorial_Text.gameObject.activeSelf);
 		Do("wait 3.1");
 		Assert.False(ui.Tutorial_Text.gameObject.activeSelf);
 		Assert.Empty(Engine.Errors);
@@ -296,6 +299,17 @@ public class RunTests
 		Do("trigger die");
 		Assert.Equal(GameRunner.PlayerState.die, GameRunner.playerState);
 		Do("wait 1.7");
+		Assert.True(GameUIManager.countDownPanel.activeSelf);
+
+		// Past the segment's parked car, a head-on hit meets its bus, a moving car: the flying death.
+		Play();
+		RunTo(40);
+		Do("hit car 0 0 -1");
+		Assert.False(GameRunner.characterController.enabled);
+		Assert.True(GameRunner.animationManager.animation.IsPlaying("die_flying"));
+		Do("wait 1.5");
+		Assert.False(GameUIManager.countDownPanel.activeSelf);
+		Do("wait 1");
 		Assert.True(GameUIManager.countDownPanel.activeSelf);
 		Assert.Empty(Engine.Errors);
 	}
