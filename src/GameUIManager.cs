@@ -1617,9 +1617,30 @@ public class GameUIManager : MonoBehaviour
 		
 	}
 
+	/// <summary>
+	/// Upgrades the item the info panel shows by one level at its ItemUpgread price for that step,
+	/// up to level 6. An item with no record gets one at level 1 first. Too few points open the
+	/// message box, as BuyItem does.
+	/// </summary>
 	private void ShoppingItemUpgradeBigButton()
 	{
-		
+		Item item = InternalBuyItem.Temp_Item;
+		int level = PlayerData.GetMe ().GetItemLevel (item.ItemID);
+		int money = ItemUpgreadManager.GetMe ().GetUpgreadMoney (item.ItemID, level);
+		if (money == 0) {
+			return;
+		}
+		if (PlayerData.GetMe ().TotleScore < money) {
+			messageBoxPanel.SetActive (true);
+			return;
+		}
+		PlayerData.GetMe ().AddItemToPlayerData ((ITEMID)int.Parse (item.ItemID), 0);
+		PlayerData.GetMe ().GetPlayerDataItem (item.ItemID).Level = System.Math.Max (level, 1) + 1;
+		PlayerData.GetMe ().TotleScore -= money;
+		PlayerData.GetMe ().ConsumCore (money);
+		PlayerData.GetMe ().SaveMe.SavePlayerData ();
+		// The rows show the new balance and the next prices.
+		InitShoppingPanel ();
 	}
 	
 	//BreakRecordPanel

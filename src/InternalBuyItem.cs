@@ -50,7 +50,8 @@ public class InternalBuyItem : MonoBehaviour
         ItemName.text = item.ItemName;
         ItemSprite.spriteName = item.ItemSprite;
         ItemDes_Obj.text = item.ItemDescription;
-        ItemMoney_Obj.text = item.item_money.ToString();
+        // An upgrade row (a type-2 item) shows what its next upgrade costs, blank at the top level.
+        ItemMoney_Obj.text = item.ItemType == "2" ? ItemUpgreadManager.GetMe().GetUpgreadMoney(item.ItemID, PlayerData.GetMe().GetItemLevel(item.ItemID)).ToString("#,##") : item.item_money.ToString();
         // No player record means the item was never bought, so the count shows 0.
         if (p_item == null)
         {
@@ -69,6 +70,11 @@ public class InternalBuyItem : MonoBehaviour
     /// </summary>
     private void BuyItem()
     {
+        // An upgrade row sells nothing; the item info panel's upgrade button upgrades.
+        if(item.ItemType=="2")
+        {
+            return;
+        }
         if(PlayerData.GetMe().TotleScore>=item.item_money)
         {
             int id=0;
@@ -99,16 +105,19 @@ public class InternalBuyItem : MonoBehaviour
     }
 
     /// <summary>
-    /// Charges for a capsule without adding anything to the inventory here. The purchase is
-    /// recorded as task progress and as points consumed.
+    /// Buys one capsule and saves, as BuyItem does. The purchase is recorded as task progress and
+    /// as points consumed.
     /// </summary>
     private void BuyCapsule() //买胶囊
     {
         if(PlayerData.GetMe().TotleScore>=item.item_money)
         {
+            PlayerData.GetMe().AddItemToPlayerData(ITEMID.JIAONANG,1);
             PlayerData.GetMe().TotleScore-=item.item_money;
             PlayerData.GetMe().TaskBuyItem(item.ItemID);
             PlayerData.GetMe().ConsumCore(item.item_money);
+            this.StartCoroutine(this.Start());
+            PlayerData.GetMe().SaveMe.SavePlayerData();
             GameUIManager.shoppingPanel.transform.FindChild("Center/Buy/gold/gold").GetComponent<UILabel>().text =
               PlayerData.GetMe().TotleScore.ToString("#,##");
         }

@@ -38,4 +38,20 @@ public class ItemUpgreadManager
 		parser.Parse(new StringReader(bundle.asset.ToString()), handler);
 		Item_Dictionary = handler.Item_Dictionary;
 	}
+
+	/// <summary>
+	/// The price of the step up from this level (0, no record, counts as the first): Level_1 pays
+	/// for level 1 to 2, and so on to Level_5 for 5 to 6. Level 6 is the top, and an item with no
+	/// prices has no upgrade, so 0.
+	/// </summary>
+	public int GetUpgreadMoney(string itemId, int level)
+	{
+		ItemUpgread upgread;
+		if (!Item_Dictionary.TryGetValue(itemId, out upgread) || level >= 6)
+		{
+			return 0;
+		}
+		int[] money = { upgread.Level_1, upgread.Level_2, upgread.Level_3, upgread.Level_4, upgread.Level_5 };
+		return money[System.Math.Max(level, 1) - 1];
+	}
 }

@@ -176,6 +176,8 @@ public class MenuTests
 		Assert.Equal((500 - board.item_money).ToString("#,##"), Label("Shopping/Center/Buy/gold/gold"));
 		Do("send \"Table/7\" BuyCapsule");
 		Assert.Equal(500 - board.item_money - capsule.item_money, Me.TotleScore);
+		Assert.Equal(1, Count(ITEMID.JIAONANG));
+		Assert.Equal("1", Label(Shop + "7/ItemCount"));
 
 		Do("send \"Table/6\" ShowCastomItemInfo \"Table/6\"");
 		Assert.True(Active("ItemInfoPanel/Center/Custom"));
@@ -208,6 +210,42 @@ public class MenuTests
 		Boot(newProfile: false);
 		Assert.Equal(500 - board.item_money - capsule.item_money, Me.TotleScore);
 		Assert.Equal(11, Count(ITEMID.MOTOR));
+		Assert.Equal(1, Count(ITEMID.JIAONANG));
+	}
+
+	[Fact]
+	public void AnUpgradeTakesItsStepsPriceAndItsLevelLengthensTheItemInARun()
+	{
+		Boot();
+		PlayerData.isTutorial = 0;
+		Me.TotleScore = 1000;
+		Do("send GameUIManager GoShopping", "wait 0.1");
+		// An upgrade row shows its next price and sells nothing.
+		Assert.Equal("500", Label(Shop + "9/salegold/gold"));
+		Do("send \"Table/9\" BuyItem");
+		Assert.Equal(0, Count(ITEMID.X2));
+		Assert.Equal(1000, Me.TotleScore);
+
+		Do("send \"Table/9\" ShowCastomItemInfo \"Table/9\"", "send GameUIManager ShoppingItemUpgradeBigButton");
+		Assert.Equal(500, Me.TotleScore);
+		Assert.Equal(2, Me.GetItemLevel("9"));
+		Assert.Equal("500", Label("Shopping/Center/Buy/gold/gold"));
+		Assert.Equal("1,000", Label(Shop + "9/salegold/gold"));
+		// Too few points for the next step: the message box, and nothing changes.
+		Do("send GameUIManager ShoppingItemUpgradeBigButton");
+		Assert.True(Active("MessageBox"));
+		Assert.Equal(500, Me.TotleScore);
+		Assert.Equal(2, Me.GetItemLevel("9"));
+		Assert.Empty(Engine.Errors);
+
+		// The level is saved, and the next x2 lasts its level-2 time, 12 s.
+		Boot(newProfile: false);
+		Assert.Equal(2, Me.GetItemLevel("9"));
+		Do("send GameUIManager PlayButton", "wait 1.6", "trigger x2", "wait 11");
+		Assert.Equal(2, Me.multiple);
+		Do("wait 1.5");
+		Assert.Equal(1, Me.multiple);
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
