@@ -111,7 +111,7 @@ public static class Host
 		if (found == null)
 		{
 			found = new GameObject(tagOrName) { tag = tagOrName };
-			found.transform.SetParent(new GameObject(tagOrName).transform, false);
+			found.transform.SetParent(new GameObject("blank art").transform, false);
 			found.transform.position = at;
 		}
 		return found.GetComponent<Collider>() ?? found.AddComponent<Collider>();
