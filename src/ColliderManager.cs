@@ -604,6 +604,10 @@ public class ColliderManager : MonoBehaviour {
 				ReLive();
 				return;
 			}
+			if(PlayerData.isTutorial == 1){
+				TurialCollider();
+				return;
+			}
 			if(GameRunner.playerState == GameRunner.PlayerState.accelerate)
 			{
 				return;
@@ -909,6 +913,7 @@ public class ColliderManager : MonoBehaviour {
 		// A shoe pickup while shoes are already held only restarts the shoe timer.
 		if(PlayerData.GetMe().Item_Type == ItemType.XIE ||
 			PlayerData.GetMe().Item_Type == ItemType.GUNANDXIE ||
+			PlayerData.GetMe().Item_Type == ItemType.MOTORANDXIE ||
 		   PlayerData.GetMe().Item_Type == ItemType.GUNANDMOTORANDXIE){
 			return;
 		}
@@ -1162,7 +1167,9 @@ public class ColliderManager : MonoBehaviour {
 		progress.transform.FindChild("Progress Bar").gameObject.SetActive(false);
 		progress.transform.FindChild("Sprite").gameObject.SetActive(false);
 		progress.transform.FindChild("MotorNumber").gameObject.SetActive(true);
-		progress.transform.FindChild("MotorNumber/count").GetComponent<UILabel>().text = PlayerData.GetMe().GetPlayerDataItem(6.ToString()).count.ToString();
+		// A board from a random pickup may leave no board item in the inventory: none left is 0.
+		PlayerDataItem boards = PlayerData.GetMe().GetPlayerDataItem(6.ToString());
+		progress.transform.FindChild("MotorNumber/count").GetComponent<UILabel>().text = boards == null ? "0" : boards.count.ToString();
 		StartCoroutine(EnabelUseMotor(progress));
 	}
  

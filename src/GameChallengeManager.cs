@@ -39,7 +39,7 @@ public class GameChallengeManager
             challenge.ChallengeName = node.SelectSingleNode("challenge_name").InnerText;
             challenge.ChallengeDescription = node.SelectSingleNode("challenge_description").InnerText;
             challenge.ChallengeItemId = node.SelectSingleNode("item_id").InnerText;
-            int.TryParse(node.SelectSingleNode("challenge_id").InnerText,out challenge.item_number);
+            int.TryParse(node.SelectSingleNode("item_number").InnerText,out challenge.item_number);
             challenge.RewardItemId = node.SelectSingleNode("reward_item_id").InnerText;
             int.TryParse(node.SelectSingleNode("reward_item_number").InnerText, out challenge.RewardItemNumber);
 

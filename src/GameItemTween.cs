@@ -9,8 +9,8 @@ public class GameItemTween : MonoBehaviour {
 
     void Start() {
         tween = gameObject.AddComponent<TweenPosition>();
-        tween.from = transform.position;
-        tween.to = new Vector3(transform.position.x, transform.position.y - 1, transform.position.z);
+        tween.from = transform.localPosition;
+        tween.to = new Vector3(transform.localPosition.x, transform.localPosition.y - 1, transform.localPosition.z);
         tween.style = UITweener.Style.PingPong;
         tween.enabled = true;
         // PingPong loops back and forth; ResetToBeginning starts it at from.

@@ -1348,7 +1348,7 @@ public class GameUIManager : MonoBehaviour
 		
 		UpdataTopBang (grid);
 		
-		DateTime startDate=DateTime.Parse (PlayerData.GetMe ().dateTime);
+		DateTime startDate=DateTime.Parse (PlayerData.GetMe ().dateTime, System.Globalization.CultureInfo.InvariantCulture);
 		
 		DateTime curretDate= DateTime.Now;
 		

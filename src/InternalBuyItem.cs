@@ -39,8 +39,7 @@ public class InternalBuyItem : MonoBehaviour
             yield return 0;
         }
 
-        // "#,##" prints an empty string for zero, so a player with no points sees a blank balance.
-        GameUIManager.shoppingPanel.transform.FindChild("Center/Buy/gold/gold").GetComponent<UILabel>().text = PlayerData.GetMe().TotleScore.ToString("#,##");
+        GameUIManager.shoppingPanel.transform.FindChild("Center/Buy/gold/gold").GetComponent<UILabel>().text = PlayerData.GetMe().TotleScore.ToString("#,##0");
 
 
 
@@ -95,7 +94,7 @@ public class InternalBuyItem : MonoBehaviour
             PlayerDataItem p_item=PlayerData.GetMe().GetPlayerDataItem(item.ItemID);
             ItemCount.text = p_item.count.ToString("#,##");
             GameUIManager.shoppingPanel.transform.FindChild("Center/Buy/gold/gold").GetComponent<UILabel>().text =
-                PlayerData.GetMe().TotleScore.ToString("#,##");
+                PlayerData.GetMe().TotleScore.ToString("#,##0");
         }
         else
         {
@@ -119,7 +118,7 @@ public class InternalBuyItem : MonoBehaviour
             this.StartCoroutine(this.Start());
             PlayerData.GetMe().SaveMe.SavePlayerData();
             GameUIManager.shoppingPanel.transform.FindChild("Center/Buy/gold/gold").GetComponent<UILabel>().text =
-              PlayerData.GetMe().TotleScore.ToString("#,##");
+              PlayerData.GetMe().TotleScore.ToString("#,##0");
         }
         else
         {

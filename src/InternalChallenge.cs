@@ -171,7 +171,7 @@ public class InternalChallenge : MonoBehaviour
 
         // The stored date string is parsed every frame, and a string that does not parse throws
         // here. The deadline is that date plus dayCount days.
-        DateTime date_one=DateTime.Parse(PlayerData.GetMe().dateTime);
+        DateTime date_one=DateTime.Parse(PlayerData.GetMe().dateTime, System.Globalization.CultureInfo.InvariantCulture);
         DateTime date_two = System.DateTime.Now;
 
 
@@ -180,10 +180,15 @@ public class InternalChallenge : MonoBehaviour
         DateTime date_three = date_one.AddDays(PlayerData.GetMe().dayCount);
 
         TimeSpan timeSpan = date_three - date_two;
+        // A deadline passed while the panel is open shows 00:00:00.
+        if (timeSpan < TimeSpan.Zero)
+        {
+            timeSpan = TimeSpan.Zero;
+        }
 
         string time_result = "";
         // Uses only Hours, Minutes and Seconds, so whole days are dropped. A span of 1 day 2 hours
-        // displays as 02:mm:ss. A negative span gives negative parts.
+        // displays as 02:mm:ss.
         if (timeSpan.Hours < 10)
         {
             time_result = "0" + timeSpan.Hours.ToString()+":";
@@ -224,7 +229,7 @@ public class InternalChallenge : MonoBehaviour
         }
         
 
-        score.text = PlayerData.GetMe().TotleScore.ToString("#,##"); 
+        score.text = PlayerData.GetMe().TotleScore.ToString("#,##0"); 
          
         
 
@@ -274,6 +279,17 @@ public class InternalChallenge : MonoBehaviour
                 PlayerData.GetMe().TotleScore += GameChallengeManager.GetMe().directory_item["7"].day_item_number;
             }
             
+            // From day 7 on, the claim also adds a capsule and opens the capsule panel, as closing
+            // the dialog does.
+            if(PlayerData.GetMe().dayCount>=7)
+            {
+                GameAttribute.GetMe().isBigCapsule = true;
+                PlayerData.GetMe().AddItemToPlayerData(ITEMID.JIAONANG, 1);
+                GameUIManager.openBoxPanel.SetActive(true);
+                GameUIManager.openBoxPanel.transform.FindChild("OpenPanel").gameObject.SetActive(true);
+                GameUIManager.openBoxPanel.transform.FindChild("OpenItemPanel").gameObject.SetActive(false);
+            }
+
             PlayerData.GetMe().IsAwardItem = false;
             PlayerData.GetMe().AwardDay = PlayerData.GetMe().dayCount;
 

@@ -79,13 +79,13 @@ public class InternalGameTask : MonoBehaviour {
         {
             player_begin_distence = current_distence;
         }
-        multipleLabel.text = "x" + (PlayerData.GetMe().level * PlayerData.GetMe().multiple + PlayerData.GetMe().AddStar).ToString("#,##");
+        multipleLabel.text = "x" + (PlayerData.GetMe().level * PlayerData.GetMe().multiple + PlayerData.GetMe().AddStar).ToString("#,##0");
 
-        experienceLabel.text = PlayerData.GetMe().distance.ToString("#,##");
+        experienceLabel.text = PlayerData.GetMe().distance.ToString("#,##0");
 
-        ScoreLabel.text = PlayerData.GetMe().Score.ToString("#,##");
+        ScoreLabel.text = PlayerData.GetMe().Score.ToString("#,##0");
 
-        this.longzhucount.text = PlayerData.GetMe().Longzhu_count.ToString("#,##");
+        this.longzhucount.text = PlayerData.GetMe().Longzhu_count.ToString("#,##0");
 
 
         // Before the best distance is passed, the label shows the distance remaining to it. After

@@ -370,6 +370,7 @@ public class MapManager : MonoBehaviour
             Transform jinbi = GameRunner.gameRunner.LoadPrefab(o, new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 0f), Version + "_jinbi_" + number, ResourcePath.map).transform;
             Transform daba = GameRunner.gameRunner.LoadPrefab(o, new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 0f), Version + "_daba_" + number, ResourcePath.map).transform;
 
+            temp_item_id = number;
             temp_map_id = Map_number;
 
             // number cycles from 1 to MapNumber and is then reset to 1.

@@ -30,11 +30,9 @@ public class PlayCarSound : MonoBehaviour {
             return;
         }
         dis = Vector3.Distance(transform.position, GameRunner.characterController.transform.position);  
-        // Sound starts only once within range and is not stopped when the player leaves it, so it
-        // keeps looping.
+        // Sound loops while the player is within range and stops when the player leaves it.
         if (dis <= distance && !source.isPlaying)
         {
-            // Mute is read only when playback starts, so a change during play is not picked up.
             if (GameAttribute.GetMe().isMute)
             {
                 source.mute= true;
@@ -45,5 +43,11 @@ public class PlayCarSound : MonoBehaviour {
             }
             source.Play();
         }
+        else if (dis > distance && source.isPlaying)
+        {
+            source.Stop();
+        }
+        // A mute set while the sound plays applies at once.
+        source.mute = GameAttribute.GetMe().isMute;
 	}
 }

@@ -210,7 +210,7 @@ public class PlayerData : MonoBehaviour {
             Debug.Log("userDataFile=" + userDataFile);
             // Reads the stored dateTime and dayCount that the streak check below compares.
             LoadFileToClass(userDataFile);
-            System.DateTime d1 = System.DateTime.Parse(dateTime);
+            System.DateTime d1 = System.DateTime.Parse(dateTime, System.Globalization.CultureInfo.InvariantCulture);
             System.DateTime d2 = System.DateTime.Now;
             // dateTime holds midnight of the streak's first day, so day is the calendar day of the
             // streak. Example: the streak started at midnight 3 days ago with dayCount 3. Days is
@@ -221,14 +221,14 @@ public class PlayerData : MonoBehaviour {
             if (day - dayCount == 1)
             {
                 dayCount += 1;
-                // Save.SavePlayerData writes the file before it returns, so only fields set above
-                // this call reach the file now.
-                SaveMe.SavePlayerData();
                 IsAwardItem = true;
                 isLongzhuAward = 0;
                 if (GetPlayerDataItem(((int)ITEMID.LONGZHU).ToString()) != null) {
                     GetPlayerDataItem(((int)ITEMID.LONGZHU).ToString()).count = 0;
                 }
+                // Save.SavePlayerData writes the file before it returns, so the resets above reach
+                // the file now.
+                SaveMe.SavePlayerData();
             }
             else if (day - dayCount > 1)
             {
@@ -237,12 +237,12 @@ public class PlayerData : MonoBehaviour {
                 // next load counts whole days from the start of today.
                 dateTime = temp_date.Month.ToString() + "/" + temp_date.Day.ToString() + "/" + temp_date.Year.ToString() + " 00:00:00";
                 dayCount = 1;
-                SaveMe.SavePlayerData();
                 IsAwardItem = true;
                 isLongzhuAward = 0;
                 if (GetPlayerDataItem(((int)ITEMID.LONGZHU).ToString()) != null) {
                     GetPlayerDataItem(((int)ITEMID.LONGZHU).ToString()).count = 0;
                 }
+                SaveMe.SavePlayerData();
             }
 		}
 		else
@@ -370,6 +370,7 @@ public class PlayerData : MonoBehaviour {
 		TextReader textreader = File.OpenText(filePath);
 		Mono.Xml.PlayerDataHandler handler = new Mono.Xml.PlayerDataHandler();
 		parser.Parse(textreader, handler);
+		textreader.Close();
 
 		Name = handler.Name;
 		Debug.Log (Name);
@@ -597,13 +598,14 @@ public class PlayerData : MonoBehaviour {
 				break;
 			case TASKTYPE.BREAK_RECORD_EXPERIENCE:
 				PlayerDataTask playerDataTask1 = GetPlayerDataTask(childTask.ID);
-				// The run value is distance plus Score times ScoreMultiple. Example: record 1000,
-				// target 500, distance 800, Score 100 and multiplier 8 give 1600. That is above
-				// 1500, so progress becomes 500.
+				// The run value is distance plus Score times ScoreMultiple, and progress is what it
+				// beats the record by. Example: record 1000, target 500, distance 800, Score 100 and
+				// multiplier 8 give 1600. That is above 1500, so progress becomes 500; a run value
+				// of 1200 gives 200.
 				if(distance+Score*ScoreMultiple>TotleDistance+childTask.ItemNumeble){
                     playerDataTask1.TaskCompliedNumber = childTask.ItemNumeble;
                 }else if(distance+Score*ScoreMultiple>TotleDistance){
-					playerDataTask1.TaskCompliedNumber = distance+Score*ScoreMultiple;
+					playerDataTask1.TaskCompliedNumber = distance+Score*ScoreMultiple-TotleDistance;
 				}
 				break;
 			case TASKTYPE.RUN_TIME:

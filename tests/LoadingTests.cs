@@ -43,6 +43,7 @@ public class LoadingTests
 		Assert.Equal(Rows("GameTask_EN.xml", "task"), GameTaskManager.GetMe().GameTask_List.Count);
 		Assert.Equal(Rows("GameTask_EN.xml", "child_task_info"), GameTaskManager.GetMe().GameTask_List.Sum(t => t.ChildTask_List.Count));
 		Assert.Equal(Rows("GameChallenge.xml", "day"), GameChallengeManager.GetMe().directory_item.Count);
+		Assert.Equal(7, GameChallengeManager.GetMe().challenge.item_number);
 		Assert.Equal(Rows("ItemUpgread.xml", "item"), ItemUpgreadManager.GetMe().Item_Dictionary.Count);
 		Assert.Equal(Rows("ItemTime.xml", "item_time"), ItemTimeManager.GetMe().ItemTime_Dictionary.Count);
 		Assert.Equal(Rows("LoginAward.xml", "item"), LoginAwardManager.GetMe().Item_Dictionary.Count);
@@ -120,6 +121,12 @@ public class LoadingTests
 		Assert.Equal(1, player.dayCount);
 		Assert.Equal(Midnight(0), player.dateTime);
 		Assert.True(player.IsAwardItem);
+
+		// A day-first device reads the month/day/year start as written.
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-GB");
+		try { returning(1, 1); } finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+		Assert.Equal(2, player.dayCount);
 	}
 
 	[Fact]

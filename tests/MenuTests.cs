@@ -142,6 +142,16 @@ public class MenuTests
 		Assert.Equal(GameTaskManager.GetMe().GetFirstTask().ChildTask_List[0].Description, UI("GameTask/Center/Scroll View/Grid").transform.GetChild(0).FindChild("TaskContentText").GetComponent<UILabel>().text);
 		Assert.Equal("0%", Label("GameTask/Center/Progress Bar/Text"));
 		Assert.Empty(Engine.Errors);
+
+		// Beating the record counts what the run beats it by.
+		Me.level = 3;
+		Me.task_list.Clear();
+		Me.SaveMe.SavePlayerData();
+		Boot(newProfile: false);
+		Me.TotleDistance = 1000;
+		Me.distance = 1050;
+		Me.AddTaskExperience(1, false);
+		Assert.Equal(50, Me.GetPlayerDataTask("301").TaskCompliedNumber);
 	}
 
 	/// <summary>Every task of the current group counted done, as a run would count them.</summary>
@@ -350,12 +360,17 @@ public class MenuTests
 		int score = 500 + days["7"].day_item_number;
 		Assert.Equal(score, Me.TotleScore);
 		Assert.True(Active("Challenge/Center/07/background2"));
+		// Claimed with the button, the big capsule comes too.
+		Assert.Equal(1, Count(ITEMID.JIAONANG));
+		Assert.True(Active("OpenBoxPanel/OpenPanel"));
+		Do("send OpenBoxPanel Close");
 
 		// Claimed: the day's button opens nothing and neither claim pays again.
 		Do("send Challenge GetScoreCloseButton", "send Challenge DayButton Challenge/Center/07");
 		Assert.False(Active("Challenge/Center/complied"));
 		Do("send Challenge GetScoreButton", "send Challenge GetScoreCloseButton");
 		Assert.Equal(score, Me.TotleScore);
+		Assert.Equal(1, Count(ITEMID.JIAONANG));
 		Assert.False(Active("OpenBoxPanel"));
 
 		// No longzhu at all, fewer than seven, or the big capsule already given: nothing.

@@ -134,6 +134,9 @@ public class RunTests
 		Assert.Equal(GameAttribute.GetMe().turial_pos, GameRunner.gameRunner.tweenPoation.to);
 		Do("wait 1");
 		Assert.Equal(GameAttribute.GetMe().turial_pos.z, Runner.position.z, 0);
+		Do("trigger face");
+		Assert.True(GameAttribute.GetMe().isPlaying);
+		Assert.NotEqual(GameRunner.PlayerState.die, GameRunner.playerState);
 
 		// The other zones as the runner meets them along the road.
 		foreach (Transform zone in GameObject.Find("Tutorial").transform.Cast<Transform>().Where(t => t.position.z > 16).OrderBy(t => t.position.z).ToArray())
@@ -465,6 +468,19 @@ public class RunTests
 		Do("tap");
 		Assert.Equal(ItemType.MOTOR, Player.Item_Type);
 		Assert.Equal(9, Player.GetPlayerDataItem("6").count);
+		// Shoes taken again on the board keep both.
+		Do("trigger xie");
+		Do("trigger xie");
+		Assert.Equal(ItemType.MOTORANDXIE, Player.Item_Type);
+		Assert.Equal(1, GameUIManager.progressList.Count(p => p.activeSelf && p.name == "XIE"));
+
+		// A random board with none in the inventory ends showing none left.
+		Play();
+		Player.item_list.Remove(Player.GetPlayerDataItem("6"));
+		GameRunner.characterController.GetComponent<ColliderManager>().Motor(true);
+		Do("wait 10.5");
+		Assert.Equal("0", Bar(ItemType.MOTOR).transform.FindChild("MotorNumber/count").GetComponent<UILabel>().text);
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
