@@ -1,9 +1,5 @@
 using System;
-using Diagnostics = System.Diagnostics;
 using UnityEngine;
-using UnityDebug = UnityEngine.Debug;
-using UnityRandom = UnityEngine.Random;
-using UnityEngine.Analytics;
 
 /// <summary>
 /// Empty component; Unity still calls the empty Update every frame.

@@ -212,9 +212,3 @@ namespace UnityEngine
 		public AddComponentMenu(string menuName) { }
 	}
 }
-
-namespace UnityEngine.Analytics
-{
-	// The namespace two scripts import; nothing in it is used.
-	internal static class Analytics { }
-}
