@@ -28,22 +28,22 @@ public static class Host
 	/// <summary>One event: send, swipe, tap, key, trigger, hit or wait.</summary>
 	public static void Run(string line)
 	{
-		string[] w = Words(line);
-		if (w.Length == 0) return;
-		switch (w[0])
+		string[] words = Words(line);
+		if (words.Length == 0) return;
+		switch (words[0])
 		{
 			case "send":
-				GameObject target = GameObject.Find(w[1]);
+				GameObject target = GameObject.Find(words[1]);
 				// The argument: an object by its path, or "=text" for a string (the Java side's calls).
-				object argument = w.Length < 4 ? null : w[3].StartsWith("=") ? (object)w[3].Substring(1) : GameObject.Find(w[3]);
-				target.SendMessage(w[2], argument);
+				object argument = words.Length < 4 ? null : words[3].StartsWith("=") ? (object)words[3].Substring(1) : GameObject.Find(words[3]);
+				target.SendMessage(words[2], argument);
 				Engine.Step();
 				break;
 			case "swipe":
 				Vector2 to = screenCentre;
-				if (w[1] == "left") to.x -= 200;
-				else if (w[1] == "right") to.x += 200;
-				else if (w[1] == "up") to.y += 200;
+				if (words[1] == "left") to.x -= 200;
+				else if (words[1] == "right") to.x += 200;
+				else if (words[1] == "up") to.y += 200;
 				else to.y -= 200;
 				Engine.QueueInput(new[] { Finger(screenCentre, TouchPhase.Began) });
 				Engine.QueueInput(new[] { Finger(to, TouchPhase.Ended) });
@@ -59,16 +59,16 @@ public static class Host
 				Engine.Step();
 				break;
 			case "trigger":
-				GameRunner.characterController.gameObject.SendMessage("OnTriggerEnter", Contact(w[1]));
+				GameRunner.characterController.gameObject.SendMessage("OnTriggerEnter", Contact(words[1]));
 				Engine.Step();
 				break;
 			case "hit":
-				Vector3 normal = new Vector3(Number(w[2]), Number(w[3]), Number(w[4]));
-				GameRunner.characterController.gameObject.SendMessage("OnControllerColliderHit", new ControllerColliderHit(Contact(w[1]).gameObject, normal));
+				Vector3 normal = new Vector3(Number(words[2]), Number(words[3]), Number(words[4]));
+				GameRunner.characterController.gameObject.SendMessage("OnControllerColliderHit", new ControllerColliderHit(Contact(words[1]).gameObject, normal));
 				Engine.Step();
 				break;
 			case "wait":
-				Engine.Wait(Number(w[1]));
+				Engine.Wait(Number(words[1]));
 				break;
 			default:
 				Console.Error.WriteLine("unknown event: " + line);
@@ -150,10 +150,10 @@ public static class Host
 		{
 			Transform child = t.GetChild(i);
 			if (!child.gameObject.activeSelf) continue;
-			string at = path + child.name;
+			string childPath = path + child.name;
 			UILabel label = child.gameObject.GetComponent<UILabel>();
-			if (label != null && !string.IsNullOrEmpty(label.text)) text.Append("  ").Append(at).Append(": ").Append(label.text).Append('\n');
-			Labels(child, at + "/", text);
+			if (label != null && !string.IsNullOrEmpty(label.text)) text.Append("  ").Append(childPath).Append(": ").Append(label.text).Append('\n');
+			Labels(child, childPath + "/", text);
 		}
 	}
 }
