@@ -4,25 +4,24 @@ using System.Collections.Generic;
 
 public class AddSkyScore : MonoBehaviour
 {
-	private Transform obj;
+	private Transform mapTemp;
 	// Use this for initialization
 
 	void Start ()
 	{
 		// An object named MapTemp must exist when this starts, because spawned items are placed
 		// under it.
-		obj = GameObject.Find ("MapTemp").gameObject.transform;
+		mapTemp = GameObject.Find ("MapTemp").transform;
 	}
 
 	public IEnumerator SetScore (int level)
 	{
 		Debug.Log ("GameAttribute.GetMe().Temp_PlayerSpeed=" + GameAttribute.GetMe ().Temp_PlayerSpeed);
-		float x = -2.2f;
 		int pos = Random.Range (0, 3);
 		// The prefab key comes from speed and level. For example, speed 2 and level 1 load
 		// "Fly_2_1" at height 3, with z three past this object.
-		Transform texture = GameRunner.gameRunner.LoadPrefab (obj.transform, new Vector3 (0, 3, transform.position.z + 3), new Vector3 (0, 0, 0), "Fly_" + GameAttribute.GetMe ().Temp_PlayerSpeed + "_" + level.ToString (), ResourcePath.map).transform;
-		texture.name = "Fly_" + GameAttribute.GetMe ().Temp_PlayerSpeed + "_" + level.ToString ();
+		Transform fly = GameRunner.gameRunner.LoadPrefab (mapTemp, new Vector3 (0, 3, transform.position.z + 3), new Vector3 (0, 0, 0), "Fly_" + GameAttribute.GetMe ().Temp_PlayerSpeed + "_" + level.ToString (), ResourcePath.map).transform;
+		fly.name = "Fly_" + GameAttribute.GetMe ().Temp_PlayerSpeed + "_" + level.ToString ();
 		yield return 0;
 	}
 	/// <summary>

@@ -296,8 +296,7 @@ public class ColliderManager : MonoBehaviour {
 		// its target. GetFirstTask must return a task.
 		Task task = GameTaskManager.GetMe().GetFirstTask();
 		foreach (ChildTask child in task.ChildTask_List) {
-			TASKTYPE childType = (TASKTYPE)child.Type;
-			switch (childType) {
+			switch ((TASKTYPE)child.Type) {
 			case TASKTYPE.TIME_OF_DIE:
 				if(PlayerData.GetMe().time < child.ItemNumeble){
 					PlayerDataTask pdt = PlayerData.GetMe().GetPlayerDataTask(child.ID);
@@ -368,7 +367,7 @@ public class ColliderManager : MonoBehaviour {
 				progress.transform.FindChild("MotorNumber").gameObject.SetActive(false);
 				progress.name = ItemType.MOTOR.ToString();
 				progress.transform.FindChild("ItemSprite").GetComponent<UISprite>().spriteName = item.ItemSprite;
-				StartCoroutine(CountDown((float)time,progress,ItemType.MOTOR,item));
+				StartCoroutine(CountDown(time,progress,ItemType.MOTOR,item));
 				break;
 			}
 		}
@@ -521,7 +520,7 @@ public class ColliderManager : MonoBehaviour {
 				PlayerData.GetMe().Item_Type = ItemType.CLOUDE;
 			}
 			
-			GameObject flyobj = GameRunner.gameRunner.LoadPrefab(
+			GameRunner.gameRunner.LoadPrefab(
 				GameRunner.MainCamera.transform,new Vector3(0,-2f,5.7f),
 				new Vector3(25,180,0),
 				"fly",ResourcePath.item);
@@ -549,7 +548,7 @@ public class ColliderManager : MonoBehaviour {
 					progress.name = ItemType.CLOUDE.ToString();
 					progress.SetActive(true);
 					progress.transform.FindChild("ItemSprite").GetComponent<UISprite>().spriteName = fly.ItemSprite;
-					StartCoroutine(CountDown((float)time,progress,ItemType.CLOUDE,fly));
+					StartCoroutine(CountDown(time,progress,ItemType.CLOUDE,fly));
 					break;
 				}
 			}
@@ -758,7 +757,7 @@ public class ColliderManager : MonoBehaviour {
 				progress.transform.FindChild("ItemSprite").GetComponent<UISprite>().spriteName = item.ItemSprite;
 				Item drug_FiveTimes = GameItemManager.GetMe().GetItemWithId (10.ToString ());
 				drug_FiveTimes.Item_tiem_count = 0;
-				StartCoroutine (CountDown ((float)time, progress,drug_FiveTimes));
+				StartCoroutine (CountDown (time, progress,drug_FiveTimes));
 				break;
 			}
 		}
@@ -784,7 +783,7 @@ public class ColliderManager : MonoBehaviour {
 			PlayerData.GetMe().Item_Type = ItemType.CLOUDE;
 		}
 		acclicateSpeed = GameAttribute.GetMe ().PlayerAccelerate;
-		GameObject flyobj = GameRunner.gameRunner.LoadPrefab(
+		GameRunner.gameRunner.LoadPrefab(
 			GameRunner.MainCamera.transform,new Vector3(0,-2f,5.7f),
 			new Vector3(25,180,0),
 			"fly",ResourcePath.item);
@@ -804,7 +803,7 @@ public class ColliderManager : MonoBehaviour {
 				progress.name = ItemType.CLOUDE.ToString();
 				progress.SetActive(true);
 				progress.transform.FindChild("ItemSprite").GetComponent<UISprite>().spriteName = item.ItemSprite;
-				StartCoroutine(CountDown((float)time,progress,ItemType.CLOUDE,item));
+				StartCoroutine(CountDown(time,progress,ItemType.CLOUDE,item));
 				break;
 			}
 		}
@@ -851,7 +850,7 @@ public class ColliderManager : MonoBehaviour {
 				progress.SetActive(true);
 				progress.name = ItemType.X2.ToString();
 				progress.transform.FindChild("ItemSprite").GetComponent<UISprite>().spriteName = item.ItemSprite;
-				StartCoroutine(CountDown((float)time,progress,2,x2));
+				StartCoroutine(CountDown(time,progress,2,x2));
 				break;
 			}
 		}
@@ -894,7 +893,7 @@ public class ColliderManager : MonoBehaviour {
 				progress.transform.FindChild("MotorNumber").gameObject.SetActive(false);
 				progress.name = ItemType.GUN.ToString();
 				progress.transform.FindChild("ItemSprite").GetComponent<UISprite>().spriteName = gun.ItemSprite;
-				StartCoroutine(CountDown((float)time,progress,ItemType.GUN,gun));
+				StartCoroutine(CountDown(time,progress,ItemType.GUN,gun));
 				break;
 			}
 		}
@@ -938,7 +937,7 @@ public class ColliderManager : MonoBehaviour {
 				progress.transform.FindChild("MotorNumber").gameObject.SetActive(false);
 				progress.name = ItemType.XIE.ToString();
 				progress.transform.FindChild("ItemSprite").GetComponent<UISprite>().spriteName = xie.ItemSprite;
-				StartCoroutine(CountDown((float)time,progress,ItemType.XIE,xie));
+				StartCoroutine(CountDown(time,progress,ItemType.XIE,xie));
 				break;
 			}
 		}

@@ -18,8 +18,7 @@ public class DownLoadManager : MonoBehaviour {
 		int count =AssetbundleManager.GetMe().BundleNameDic.Count;
 		Debug.Log ("AssetbundleManager.GetMe().BundleNameDic.Count=" + AssetbundleManager.GetMe().BundleNameDic.Count);
 		int number = 0;
-		float TotleCount;
-		float.TryParse (count.ToString (),out TotleCount);
+		float TotleCount = count;
 		foreach (String name in AssetbundleManager.GetMe().BundleNameDic.Keys) 
 		{
 			number++;
@@ -27,20 +26,18 @@ public class DownLoadManager : MonoBehaviour {
 			GameLogin.slider.value = number / TotleCount;
 			if (name=="Game") 
 			{
-				WWW bundle1=null;
-				bundle1 = new WWW (GameAttribute.GetMe ().FilePath + AssetbundleManager.GetMe ().GetName (name) + ".unity3d");
-				yield return bundle1;
-				wwwDic.Add (AssetbundleManager.GetMe ().GetName (name), bundle1.assetBundle);
+				WWW sceneBundle = new WWW (GameAttribute.GetMe ().FilePath + AssetbundleManager.GetMe ().GetName (name) + ".unity3d");
+				yield return sceneBundle;
+				wwwDic.Add (AssetbundleManager.GetMe ().GetName (name), sceneBundle.assetBundle);
 				continue;
 			}
 				WWW bundle = new WWW (GameAttribute.GetMe ().FilePath + AssetbundleManager.GetMe ().GetName (name) + ".assetbundle");
 				yield return bundle;
 				TextAsset txt = bundle.assetBundle.Load (name, typeof(TextAsset)) as TextAsset;
-				byte[] temp = DESEncrypt.RC4 (txt.bytes, GameAttribute.GetMe ().Key);
-				AssetBundleCreateRequest acr = AssetBundle.CreateFromMemory (temp);
+				byte[] decrypted = DESEncrypt.RC4 (txt.bytes, GameAttribute.GetMe ().Key);
+				AssetBundleCreateRequest acr = AssetBundle.CreateFromMemory (decrypted);
 				yield return acr;
-				AssetBundle tempBundle = acr.assetBundle;
-				wwwDic.Add (AssetbundleManager.GetMe ().GetName (name), tempBundle);
+				wwwDic.Add (AssetbundleManager.GetMe ().GetName (name), acr.assetBundle);
 				bundle.assetBundle.Unload (false);			
 		} 
 		Debug.Log ("number=" + number);		
@@ -53,35 +50,28 @@ public class DownLoadManager : MonoBehaviour {
 	
 	public UIFont getUIFont(string name)
 	{
-		UIFont font;
 		AssetBundleRequest bundle = wwwDic [AssetbundleManager.GetMe ().GetName ( "Font")].LoadAsync (name, typeof(GameObject));    
 		GameObject asset = bundle.asset as GameObject;
-		font=  asset.gameObject.GetComponent<UIFont>();
-		return font;
+		return asset.GetComponent<UIFont>();
 	}
 	public AudioClip getAudioClip(string name)
 	{
 		Debug.Log ("name=" + name);
-		AudioClip ac = wwwDic [AssetbundleManager.GetMe ().GetName (name)].mainAsset as AudioClip;
-		return ac;
+		return wwwDic [AssetbundleManager.GetMe ().GetName (name)].mainAsset as AudioClip;
 	}
 
 	public GameObject getGameObject(string name)
 	{
         Debug.Log("name=" + name);	
         Debug.Log("AssetbundleManager.GetMe().GetName(name)=" + AssetbundleManager.GetMe().GetName(name));
-		GameObject go = wwwDic [AssetbundleManager.GetMe ().GetName (name)].mainAsset as GameObject;
-        
-        return go;
+		return wwwDic [AssetbundleManager.GetMe ().GetName (name)].mainAsset as GameObject;
 	}
 	
 	public UIAtlas getUIAtlas(string name)
 	{
 		Debug.Log ("name=" + name);
-		UIAtlas atlas;
 		GameObject go =wwwDic[AssetbundleManager.GetMe().GetName( name)].mainAsset as GameObject;
-		atlas= go.GetComponent<UIAtlas>();
-		return atlas;
+		return go.GetComponent<UIAtlas>();
 	}
 
 }

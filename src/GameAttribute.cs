@@ -69,8 +69,7 @@ public class GameAttribute
     {
         get
         {
-            string path = "jar:file://" + Application.dataPath + "!/assets/";
-            return path;
+            return "jar:file://" + Application.dataPath + "!/assets/";
         }
     }
 
@@ -78,8 +77,7 @@ public class GameAttribute
 	
 	public AndroidMessage GetAndroidMessage()
 	{
-		AndroidMessage AndroidMessage= GameObject.Find("AndroidMessage").GetComponent<AndroidMessage>();
-		return AndroidMessage;
+		return GameObject.Find("AndroidMessage").GetComponent<AndroidMessage>();
 	}
 	
 	public string Key;
@@ -141,9 +139,6 @@ public class GameAttribute
     }
 	public void UpdataScore()
 	{
-		int one=Score/100;
-		int ten=Score%100/10;
-		int hundred=Score%10;
 	}
 	
 	public void Reset()

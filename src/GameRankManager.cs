@@ -67,10 +67,10 @@ public class GameRankManager
     /// </summary>
     public Rank GetRank(int id)
     {
-        foreach (var VARIABLE in GameRank_List)
+        foreach (Rank rank in GameRank_List)
         {
-            if (VARIABLE.rank_id == id)
-                return VARIABLE;
+            if (rank.rank_id == id)
+                return rank;
         }
         return null;
     }

@@ -90,9 +90,9 @@ public class GameUIManager : MonoBehaviour
 	public GameObject TutorialDoubleClick_1;
 	public GameObject TutorialDoubleClick_2;
 	private GameRunner gameRunner;
-	public float time1 = 0;
-	public static float time2 = 0;
-	public static Vector2 V1=new Vector2(10000f,100000f);
+	public float lastTapTime = 0;
+	public static float tapTime = 0;
+	public static Vector2 lastTapPosition=new Vector2(10000f,100000f);
 	// Use this for initialization
 	void Awake()
 	{
@@ -213,7 +213,7 @@ public class GameUIManager : MonoBehaviour
 		
 		
 		
-		time1 = GetTime ();
+		lastTapTime = GetTime ();
 
 
 	}
@@ -257,17 +257,15 @@ public class GameUIManager : MonoBehaviour
 	public float GetTime()
 	{
 		
-		float time = Time.time;
-		
-		return time ;
+		return Time.time;
 		
 		
 	}
 	/// <summary>
 	/// Treats two single-finger taps less than 0.5 s apart and within 6 px as a double tap that
-	/// starts the motor. Time and position are updated on every tap, even the rejected ones. V1
-	/// starts far off screen so the first tap can never match. Multi-touch frames are ignored and
-	/// do not reset the timer.
+	/// starts the motor. Time and position are updated on every tap, even the rejected ones.
+	/// lastTapPosition starts far off screen so the first tap can never match. Multi-touch frames
+	/// are ignored and do not reset the timer.
 	/// </summary>
 	void OnfingerTap()
 	{
@@ -286,16 +284,16 @@ public class GameUIManager : MonoBehaviour
 			 Vector2 touchPosition=touch.position;
 			
 			
-		time2 = Time.time;
+		tapTime = Time.time;
 		
-		float temptime= time2-time1;
+		float tapInterval= tapTime-lastTapTime;
 		
-		float dis=Vector3.Distance(new Vector3(V1.x,V1.y,0),new Vector3(touchPosition.x,touchPosition.y,0));
-		time1 = GetTime ();
+		float tapDistance=Vector3.Distance(new Vector3(lastTapPosition.x,lastTapPosition.y,0),new Vector3(touchPosition.x,touchPosition.y,0));
+		lastTapTime = GetTime ();
 		
-		Debug.Log ("temptime="+temptime);
+		Debug.Log ("tapInterval="+tapInterval);
 		
-		Debug.Log ("dis="+dis);
+		Debug.Log ("tapDistance="+tapDistance);
 		
 		if (GameRunner.playerState == GameRunner.PlayerState.fly || GameRunner.playerState == GameRunner.PlayerState.flyDown) {
 			return ;
@@ -315,7 +313,7 @@ public class GameUIManager : MonoBehaviour
 			return ;
 		} 
 		
-		 if (temptime<0.5f && PlayerData.GetMe().Item_Type!= ItemType.MOTOR && GameAttribute.GetMe ().isPlaying && dis<6) {
+		 if (tapInterval<0.5f && PlayerData.GetMe().Item_Type!= ItemType.MOTOR && GameAttribute.GetMe ().isPlaying && tapDistance<6) {
 		
 		GameRunner.characterController.GetComponent<ColliderManager> ().Motor(false);
 		
@@ -323,7 +321,7 @@ public class GameUIManager : MonoBehaviour
 		
 				
 		}
-		V1 = touch.position;
+		lastTapPosition = touch.position;
 		
 	}
 	
@@ -471,9 +469,9 @@ public class GameUIManager : MonoBehaviour
 	{
 		Debug.Log ("GameRunner.playerState=" + GameRunner.playerState);
 
-		// Value 0 of PlayerState is the only state that allows the speed item, and one item is
+		// The run state is the only state that allows the speed item, and one item is
 		// taken per use. The count is not checked here before it is decremented.
-		if ((int)GameRunner.playerState == 0) { 
+		if (GameRunner.playerState == GameRunner.PlayerState.run) { 
 			ColliderManager.colliderManager.Accelerate ();
 			PlayerData.GetMe().GetPlayerDataItem(((int)ITEMID.ACCELERATE).ToString()).count --;
 			}
@@ -555,7 +553,7 @@ public class GameUIManager : MonoBehaviour
 		
 	}
 	
-	private void SetChildTask(GameObject obj,ChildTask childTask ,int id)
+	private void SetChildTask(GameObject obj,ChildTask childTask ,int rowNumber)
 	{
 		UILabel TaskNumberText =obj.transform.FindChild("TaskNumberText").GetComponent<UILabel>();
 		UILabel TaskItemNumberText =obj.transform.FindChild("TaskItemNumberText").GetComponent<UILabel>();
@@ -564,7 +562,7 @@ public class GameUIManager : MonoBehaviour
 		UISprite CompledSprite=obj.transform.FindChild("CompledSprite").GetComponent<UISprite>();
 		
 
-		TaskNumberText.text = id.ToString();
+		TaskNumberText.text = rowNumber.ToString();
 		
 		TaskContentText.text = childTask.Description;
 		
@@ -803,8 +801,6 @@ public class GameUIManager : MonoBehaviour
 		HideAllPanel ();
 		challengePanel.SetActive (true);	
 		
-		PlayerDataItem item=PlayerData.GetMe ().GetPlayerDataItem ("3");
-		
 	}
 	//GameLogin - shoppingButton
 	public void GoShopping()
@@ -1038,7 +1034,7 @@ public class GameUIManager : MonoBehaviour
 					if(number> PlayerData.GetMe().GetTopRank(2).rank_best)
 			{
 					
-						GameObject TopItem_3=gameRunner.LoadPrefab(topGrid.transform, new Vector3 (5,(- count) *  distance -10, 0), new Vector3 (0, 0, 0), "Top1_Item", ResourcePath.ui);
+						GameObject rankRow=gameRunner.LoadPrefab(topGrid.transform, new Vector3 (5,(- count) *  distance -10, 0), new Vector3 (0, 0, 0), "Top1_Item", ResourcePath.ui);
 						
 						
 						// isContain marks only the first score equal to the player's distance as
@@ -1046,9 +1042,9 @@ public class GameUIManager : MonoBehaviour
 						if(number==PlayerData.GetMe().TotleDistance && isContain==false )
 						{
 						
-							TopItem_3.transform.FindChild("number").GetComponent<UILabel>().text = number.ToString("#,##");
+							rankRow.transform.FindChild("number").GetComponent<UILabel>().text = number.ToString("#,##");
 
-							TopItem_3.transform.FindChild("label_47").GetComponent<UILabel>().text = "Me";
+							rankRow.transform.FindChild("label_47").GetComponent<UILabel>().text = "Me";
 						count++;
 
 							isContain=true;
@@ -1056,7 +1052,7 @@ public class GameUIManager : MonoBehaviour
 						}
 						else{
 							
-							TopItem_3.transform.FindChild("number").GetComponent<UILabel>().text =number.ToString("#,##");
+							rankRow.transform.FindChild("number").GetComponent<UILabel>().text =number.ToString("#,##");
 							
 							count++;
 							
@@ -1092,13 +1088,13 @@ public class GameUIManager : MonoBehaviour
 				if(number>PlayerData.GetMe().GetTopRank(j+1).rank_best && number<=PlayerData.GetMe().GetTopRank(j).rank_best)
 					{
 						
-						GameObject TopItem_3=gameRunner.LoadPrefab(topGrid.transform, new Vector3 (5,(- count) *  distance -10, 0), new Vector3 (0, 0, 0), "Top1_Item", ResourcePath.ui);
+						GameObject rankRow=gameRunner.LoadPrefab(topGrid.transform, new Vector3 (5,(- count) *  distance -10, 0), new Vector3 (0, 0, 0), "Top1_Item", ResourcePath.ui);
 						if(number==PlayerData.GetMe().TotleDistance && isContain==false )
 						{
 							
-							TopItem_3.transform.FindChild("number").GetComponent<UILabel>().text = number.ToString("#,##");
+							rankRow.transform.FindChild("number").GetComponent<UILabel>().text = number.ToString("#,##");
 							
-							TopItem_3.transform.FindChild("label_47").GetComponent<UILabel>().text = "Me";
+							rankRow.transform.FindChild("label_47").GetComponent<UILabel>().text = "Me";
 							count++;
 							
 							isContain=true;
@@ -1106,7 +1102,7 @@ public class GameUIManager : MonoBehaviour
 						}
 						else{
 							
-							TopItem_3.transform.FindChild("number").GetComponent<UILabel>().text =number.ToString("#,##");
+							rankRow.transform.FindChild("number").GetComponent<UILabel>().text =number.ToString("#,##");
 							
 							count++;
 							
@@ -1144,15 +1140,15 @@ public class GameUIManager : MonoBehaviour
 				if(number>PlayerData.GetMe().GetTopRank(j+1).rank_best && number<=PlayerData.GetMe().GetTopRank(j).rank_best)
 				{
 					
-					GameObject TopItem_3=gameRunner.LoadPrefab(topGrid.transform, new Vector3 (5,(- count) *  distance -10, 0), new Vector3 (0, 0, 0), "Top1_Item", ResourcePath.ui);
+					GameObject rankRow=gameRunner.LoadPrefab(topGrid.transform, new Vector3 (5,(- count) *  distance -10, 0), new Vector3 (0, 0, 0), "Top1_Item", ResourcePath.ui);
 					
 					
 					if(number==PlayerData.GetMe().TotleDistance && isContain==false )
 					{
 						
-						TopItem_3.transform.FindChild("number").GetComponent<UILabel>().text = number.ToString("#,##");
+						rankRow.transform.FindChild("number").GetComponent<UILabel>().text = number.ToString("#,##");
 						
-						TopItem_3.transform.FindChild("label_47").GetComponent<UILabel>().text = "Me";
+						rankRow.transform.FindChild("label_47").GetComponent<UILabel>().text = "Me";
 
 					count++;
 						
@@ -1161,7 +1157,7 @@ public class GameUIManager : MonoBehaviour
 					}
 					else{
 						
-						TopItem_3.transform.FindChild("number").GetComponent<UILabel>().text =number.ToString("#,##");
+						rankRow.transform.FindChild("number").GetComponent<UILabel>().text =number.ToString("#,##");
 						
 						count++;
 						
@@ -1192,16 +1188,16 @@ public class GameUIManager : MonoBehaviour
 				if(number>PlayerData.GetMe().GetTopRank(j+1).rank_best && number<=PlayerData.GetMe().GetTopRank(j).rank_best)
 				{
 					
-					GameObject TopItem_3=gameRunner.LoadPrefab(topGrid.transform, new Vector3 (5,(- count) *  distance -10, 0), new Vector3 (0, 0, 0), "Top1_Item", ResourcePath.ui);
+					GameObject rankRow=gameRunner.LoadPrefab(topGrid.transform, new Vector3 (5,(- count) *  distance -10, 0), new Vector3 (0, 0, 0), "Top1_Item", ResourcePath.ui);
 					
 					
 					if(number==PlayerData.GetMe().TotleDistance && isContain==false )
 					{
 						
 						
-						TopItem_3.transform.FindChild("number").GetComponent<UILabel>().text = number.ToString("#,##");
+						rankRow.transform.FindChild("number").GetComponent<UILabel>().text = number.ToString("#,##");
 						
-						TopItem_3.transform.FindChild("label_47").GetComponent<UILabel>().text = "Me";
+						rankRow.transform.FindChild("label_47").GetComponent<UILabel>().text = "Me";
 
 					count++;
 						
@@ -1210,7 +1206,7 @@ public class GameUIManager : MonoBehaviour
 					}
 					else{
 						
-						TopItem_3.transform.FindChild("number").GetComponent<UILabel>().text =number.ToString("#,##");
+						rankRow.transform.FindChild("number").GetComponent<UILabel>().text =number.ToString("#,##");
 						
 						count++;
 						
@@ -1243,15 +1239,15 @@ public class GameUIManager : MonoBehaviour
 					if(number>=0 && number<=PlayerData.GetMe().GetTopRank(j).rank_best)
 					{
 						
-						GameObject TopItem_3=gameRunner.LoadPrefab(topGrid.transform, new Vector3 (5,(- count) *  distance -10, 0), new Vector3 (0, 0, 0), "Top1_Item", ResourcePath.ui);
+						GameObject rankRow=gameRunner.LoadPrefab(topGrid.transform, new Vector3 (5,(- count) *  distance -10, 0), new Vector3 (0, 0, 0), "Top1_Item", ResourcePath.ui);
 						
 						
 						if(number==PlayerData.GetMe().TotleDistance && isContain==false )
 						{
 							
-							TopItem_3.transform.FindChild("number").GetComponent<UILabel>().text = number.ToString("#,##");
+							rankRow.transform.FindChild("number").GetComponent<UILabel>().text = number.ToString("#,##");
 							
-							TopItem_3.transform.FindChild("label_47").GetComponent<UILabel>().text = "Me";
+							rankRow.transform.FindChild("label_47").GetComponent<UILabel>().text = "Me";
 
 						count++;
 							
@@ -1260,7 +1256,7 @@ public class GameUIManager : MonoBehaviour
 						}
 						else{
 							
-							TopItem_3.transform.FindChild("number").GetComponent<UILabel>().text =number.ToString("#,##");
+							rankRow.transform.FindChild("number").GetComponent<UILabel>().text =number.ToString("#,##");
 							
 							count++;
 							
@@ -1292,15 +1288,15 @@ public class GameUIManager : MonoBehaviour
 					if(number>PlayerData.GetMe().GetTopRank(j+1).rank_best && number<=PlayerData.GetMe().GetTopRank(j).rank_best)
 					{
 						
-						GameObject TopItem_3=gameRunner.LoadPrefab(topGrid.transform, new Vector3 (5,(- count) *  distance -10, 0), new Vector3 (0, 0, 0), "Top1_Item", ResourcePath.ui);
+						GameObject rankRow=gameRunner.LoadPrefab(topGrid.transform, new Vector3 (5,(- count) *  distance -10, 0), new Vector3 (0, 0, 0), "Top1_Item", ResourcePath.ui);
 						
 						
 						if(number==PlayerData.GetMe().TotleDistance && isContain==false )
 						{
 							
-							TopItem_3.transform.FindChild("number").GetComponent<UILabel>().text = number.ToString("#,##");
+							rankRow.transform.FindChild("number").GetComponent<UILabel>().text = number.ToString("#,##");
 							
-							TopItem_3.transform.FindChild("label_47").GetComponent<UILabel>().text = "Me";
+							rankRow.transform.FindChild("label_47").GetComponent<UILabel>().text = "Me";
 
 						count++;
 							
@@ -1309,7 +1305,7 @@ public class GameUIManager : MonoBehaviour
 						}
 						else{
 							
-							TopItem_3.transform.FindChild("number").GetComponent<UILabel>().text =number.ToString("#,##");
+							rankRow.transform.FindChild("number").GetComponent<UILabel>().text =number.ToString("#,##");
 							
 							count++;
 							
@@ -1897,7 +1893,6 @@ public class GameUIManager : MonoBehaviour
 		GameRunner.characterController.radius=0.35f;   
 		GameRunner.characterController.height=1.14f; 
 		
-		int score=0;
 		PlayerData.GetMe().TotleScore-=300;
 		PlayerData.GetMe().ConsumCore(300);
 			

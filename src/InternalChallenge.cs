@@ -171,15 +171,15 @@ public class InternalChallenge : MonoBehaviour
 
         // The stored date string is parsed every frame, and a string that does not parse throws
         // here. The deadline is that date plus dayCount days.
-        DateTime date_one=DateTime.Parse(PlayerData.GetMe().dateTime, System.Globalization.CultureInfo.InvariantCulture);
-        DateTime date_two = System.DateTime.Now;
+        DateTime start_date=DateTime.Parse(PlayerData.GetMe().dateTime, System.Globalization.CultureInfo.InvariantCulture);
+        DateTime now = System.DateTime.Now;
 
 
         // Example: dateTime set to the 1st at 00:00 with dayCount 3 gives a deadline of the 4th at
         // 00:00.
-        DateTime date_three = date_one.AddDays(PlayerData.GetMe().dayCount);
+        DateTime deadline = start_date.AddDays(PlayerData.GetMe().dayCount);
 
-        TimeSpan timeSpan = date_three - date_two;
+        TimeSpan timeSpan = deadline - now;
         // A deadline passed while the panel is open shows 00:00:00.
         if (timeSpan < TimeSpan.Zero)
         {

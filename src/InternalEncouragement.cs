@@ -17,8 +17,6 @@ public class InternalEncouragement : MonoBehaviour {
     //随机一个商品
     public void RandomItem()
     {
-        int item_number = GameItemManager.GetMe().Item_Dictionary.Count;
-
         // GetNumber only returns ids that are flagged as random items.
         int randomValue = GetNumber();
 
@@ -40,12 +38,12 @@ public class InternalEncouragement : MonoBehaviour {
 
         // The two point items add points instead of inventory. Example: CORE_5 from a big capsule
         // with count 4 adds 200*4 = 800 points.
-        if (item_id.ToString() == ((int)ITEMID.CORE_20).ToString())
+        if (item_id == (int)ITEMID.CORE_20)
         {
             PlayerData.GetMe().TotleScore += 100*count;
             this.ItemName.text = item.ItemName + "x" + (100 * count).ToString();
         }
-        else if (item_id.ToString() == ((int)ITEMID.CORE_5).ToString())
+        else if (item_id == (int)ITEMID.CORE_5)
         {
             PlayerData.GetMe().TotleScore += 200 * count;
             this.ItemName.text = item.ItemName + "x" + (200 * count).ToString();
@@ -99,11 +97,11 @@ public class InternalEncouragement : MonoBehaviour {
         int item_number = GameItemManager.GetMe().Item_Dictionary.Count;
         while(true)
         {
-            int temp = Random.Range(1, item_number + 1);
+            int id = Random.Range(1, item_number + 1);
 
-            if (GameItemManager.GetMe().GetItemWithId(temp.ToString()).is_random_item == 1)
+            if (GameItemManager.GetMe().GetItemWithId(id.ToString()).is_random_item == 1)
             {
-                return temp;
+                return id;
             }
         }
     }

@@ -118,7 +118,6 @@ public class InternalGameTask : MonoBehaviour {
     private void PlayerTaskCheck()
     {
         Task task = GameTaskManager.GetMe().GetFirstTask();
-        int score = PlayerData.GetMe().Score;
         bool iscompled = true;
 
         foreach(PlayerDataTask pTask in PlayerData.GetMe().task_list)
@@ -140,8 +139,6 @@ public class InternalGameTask : MonoBehaviour {
         iscompled = true;
         foreach(ChildTask cTask in task.ChildTask_List)
         {
-            TASKTYPE type = (TASKTYPE)(cTask.Type);
-
             // Needs a player record for every child task. LoadTaskToPlayerData creates these
             // records.
             PlayerDataTask playerTask = PlayerData.GetMe().GetPlayerDataTask(cTask.ID);
@@ -216,11 +213,11 @@ public class InternalGameTask : MonoBehaviour {
         // Replaces the whole task list with fresh UNCOMPLETED entries from the first task group,
         // then saves.
         PlayerData.GetMe().task_list.Clear();
-        foreach (ChildTask task_temp in task.ChildTask_List)
+        foreach (ChildTask childTask in task.ChildTask_List)
         {
             PlayerDataTask playTask = new PlayerDataTask();
-            playTask.TaskId = task_temp.ID;
-            playTask.TaskType = task_temp.Type;
+            playTask.TaskId = childTask.ID;
+            playTask.TaskType = childTask.Type;
             playTask.TaskCompliedNumber = 0;
             playTask.TaskState = TASKSTATE.UNCOMPLETED;
             PlayerData.GetMe().task_list.Add(playTask);

@@ -37,7 +37,7 @@ public class MapManager : MonoBehaviour
     public int MapVersion;
 
     int count;
-    int temp;
+    int segmentsPerMap;
 
     public WWW bundle;
     bool isLoad;
@@ -55,14 +55,14 @@ public class MapManager : MonoBehaviour
     {
         mapManger = this;
         Map_number = 1;
-        temp=1;
+        segmentsPerMap=1;
         number = 1;
         count = 1;
         GameMap = GameObject.Find("GameMap").transform;
         distanceTraveled = 609;
     }
 
-    private int getMapVierstion()
+    private int GetMapVersion()
     {
         return MapVersion;
     }
@@ -165,12 +165,12 @@ public class MapManager : MonoBehaviour
                 if (PlayerData.isTutorial == 1 && i == 0)
                 {
                     Debug.Log("is tutorial");
-                    o = GameRunner.gameRunner.LoadPrefab(GameMap, nextPosition, new Vector3(0f, 0f, 0f), getMapVierstion() + "_Map_" + Map_number, ResourcePath.map).transform;
-                    Transform temp = GameRunner.gameRunner.LoadPrefab(o, new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 0f), "Tutorial", ResourcePath.map).transform;
+                    o = GameRunner.gameRunner.LoadPrefab(GameMap, nextPosition, new Vector3(0f, 0f, 0f), GetMapVersion() + "_Map_" + Map_number, ResourcePath.map).transform;
+                    GameRunner.gameRunner.LoadPrefab(o, new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 0f), "Tutorial", ResourcePath.map);
                 }
                 else
                 {
-                    if (count > temp)
+                    if (count > segmentsPerMap)
                     {
                         Map_number++;
                         count = 1;
@@ -179,10 +179,10 @@ public class MapManager : MonoBehaviour
                             Map_number = 1;
                         }
                     }
-                    o = GameRunner.gameRunner.LoadPrefab(GameMap, nextPosition, new Vector3(0f, 0f, 0f), getMapVierstion() + "_Map_" + Map_number, ResourcePath.map).transform;
+                    o = GameRunner.gameRunner.LoadPrefab(GameMap, nextPosition, new Vector3(0f, 0f, 0f), GetMapVersion() + "_Map_" + Map_number, ResourcePath.map).transform;
                     item = GameRunner.gameRunner.LoadPrefab(o, new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 0f), Version + "_item_" + number, ResourcePath.map).transform;
-                    Transform jinbi = GameRunner.gameRunner.LoadPrefab(o, new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 0f), Version + "_jinbi_" + number, ResourcePath.map).transform;
-                    Transform daba = GameRunner.gameRunner.LoadPrefab(o, new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 0f), Version + "_daba_" + number, ResourcePath.map).transform;
+                    GameRunner.gameRunner.LoadPrefab(o, new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 0f), Version + "_jinbi_" + number, ResourcePath.map);
+                    GameRunner.gameRunner.LoadPrefab(o, new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 0f), Version + "_daba_" + number, ResourcePath.map);
 
                     // The last ids used are kept so a replay can rebuild from the same segment.
                     temp_item_id = number;
@@ -248,12 +248,12 @@ public class MapManager : MonoBehaviour
             {
                 if (PlayerData.isTutorial == 1 && i == 0)
                 {
-                    o = GameRunner.gameRunner.LoadPrefab(GameMap, nextPosition, new Vector3(0f, 0f, 0f), getMapVierstion() + "_Map_" + Map_number, ResourcePath.map).transform;
-                    Transform temp = GameRunner.gameRunner.LoadPrefab(o, new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 0f), "Tutorial", ResourcePath.map).transform;
+                    o = GameRunner.gameRunner.LoadPrefab(GameMap, nextPosition, new Vector3(0f, 0f, 0f), GetMapVersion() + "_Map_" + Map_number, ResourcePath.map).transform;
+                    GameRunner.gameRunner.LoadPrefab(o, new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 0f), "Tutorial", ResourcePath.map);
                 }
                 else
                 {
-                    if (count > temp)
+                    if (count > segmentsPerMap)
                     {
                         Map_number++;
                         count = 1;
@@ -270,10 +270,10 @@ public class MapManager : MonoBehaviour
                         Map_number = temp_map_id;
                         GameAttribute.GetMe().isReplayGame = false;
                     }
-                    o = GameRunner.gameRunner.LoadPrefab(GameMap, nextPosition, new Vector3(0f, 0f, 0f), getMapVierstion() + "_Map_" + Map_number, ResourcePath.map).transform;
+                    o = GameRunner.gameRunner.LoadPrefab(GameMap, nextPosition, new Vector3(0f, 0f, 0f), GetMapVersion() + "_Map_" + Map_number, ResourcePath.map).transform;
                     item = GameRunner.gameRunner.LoadPrefab(o, new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 0f), Version + "_item_" + number, ResourcePath.map).transform;
-                    Transform jinbi = GameRunner.gameRunner.LoadPrefab(o, new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 0f), Version + "_jinbi_" + number, ResourcePath.map).transform;
-                    Transform daba = GameRunner.gameRunner.LoadPrefab(o, new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 0f), Version + "_daba_" + number, ResourcePath.map).transform;
+                    GameRunner.gameRunner.LoadPrefab(o, new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 0f), Version + "_jinbi_" + number, ResourcePath.map);
+                    GameRunner.gameRunner.LoadPrefab(o, new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 0f), Version + "_daba_" + number, ResourcePath.map);
 
                     temp_item_id = number;
                     temp_map_id = Map_number;
@@ -340,12 +340,12 @@ public class MapManager : MonoBehaviour
         number = GetNumber();
         // The name is read before dequeuing so the replacement segment can reuse it and the old
         // object can be found by name.
-        string name = objectQueue.Peek().name;
+        string segmentName = objectQueue.Peek().name;
         //之前的地图回收
         objectQueue.Dequeue();
         // The old segment is destroyed before the new one is loaded, so the queue never holds more
         // than numberOfObjects entries.
-        yield return StartCoroutine(DestroyMapItem(name));
+        yield return StartCoroutine(DestroyMapItem(segmentName));
 
         Transform o;
         if (isTest)
@@ -354,9 +354,10 @@ public class MapManager : MonoBehaviour
         }
         else
         {
-            // Map_number advances only after count passes temp, then wraps to 1 past
-            // map_totle_number; with temp 1, the scenery changes on every second segment.
-            if (count > temp)
+            // Map_number advances only after count passes segmentsPerMap, then wraps to 1 past
+            // map_totle_number; with segmentsPerMap 1, the scenery changes on every segment but
+            // the first.
+            if (count > segmentsPerMap)
             {
                 Map_number++;
                 count = 1;
@@ -365,10 +366,10 @@ public class MapManager : MonoBehaviour
                     Map_number = 1;
                 }
             }
-            o = GameRunner.gameRunner.LoadPrefab(GameMap, nextPosition, new Vector3(0f, 0f, 0f), getMapVierstion() + "_Map_" + Map_number, ResourcePath.map).transform;
+            o = GameRunner.gameRunner.LoadPrefab(GameMap, nextPosition, new Vector3(0f, 0f, 0f), GetMapVersion() + "_Map_" + Map_number, ResourcePath.map).transform;
             item = GameRunner.gameRunner.LoadPrefab(o, new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 0f), Version + "_item_" + number, ResourcePath.map).transform;
-            Transform jinbi = GameRunner.gameRunner.LoadPrefab(o, new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 0f), Version + "_jinbi_" + number, ResourcePath.map).transform;
-            Transform daba = GameRunner.gameRunner.LoadPrefab(o, new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 0f), Version + "_daba_" + number, ResourcePath.map).transform;
+            GameRunner.gameRunner.LoadPrefab(o, new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 0f), Version + "_jinbi_" + number, ResourcePath.map);
+            GameRunner.gameRunner.LoadPrefab(o, new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 0f), Version + "_daba_" + number, ResourcePath.map);
 
             temp_item_id = number;
             temp_map_id = Map_number;
@@ -381,7 +382,7 @@ public class MapManager : MonoBehaviour
                 number = 1;
             }
         }
-        o.name = name;
+        o.name = segmentName;
         o.localPosition = nextPosition;
         // The next slot is measured from this segment's own position, so each new segment sits
         // recycleOffset beyond the last one.

@@ -115,17 +115,17 @@ public class PlayerData : MonoBehaviour {
 		// best of the previous (higher id) rank, and the first band starts at 0, so a score for
 		// rank i lies between the best of rank i+1 and the best of rank i.
 		for(int i=topRank_list.Count;i>=1;i--){
-			Rank tempTR_Bang = GameRankManager.GetMe ().GetRank (i);
+			Rank tempR = GameRankManager.GetMe ().GetRank (i);
 			TopRank tempTR = GetTopRank (i);
-			int Rrand_count=0;
+			int rand_count=0;
 			// Rank 1 gets no generated scores.
-			if(tempTR_Bang.rank_id==1){
-				Rrand_count = 0;
+			if(tempR.rank_id==1){
+				rand_count = 0;
 			}else{
 				// Every other rank gets between 1 and rank_person_count scores.
-				Rrand_count = UnityEngine.Random.Range (1, tempTR_Bang.rank_person_count + 1);
+				rand_count = UnityEngine.Random.Range (1, tempR.rank_person_count + 1);
 			}
-			for(int j=0;j<Rrand_count;j++){
+			for(int j=0;j<rand_count;j++){
 				TopBangRank tempRB = new TopBangRank ();
 				if(max_rg_best==0){
 					tempRB.TopBangRank_Score = UnityEngine.Random.Range (0,tempTR.rank_best+1);
@@ -328,7 +328,7 @@ public class PlayerData : MonoBehaviour {
 		foreach(PlayerDataItem playDataItem in item_list){
 			xmlStr.Append("<item>\n");
 			xmlStr.Append("<item_id>"+Encrypt(playDataItem.ItemId.ToString())+"</item_id>\n");
-			xmlStr.Append("<item_level>"+Encrypt(playDataItem.Level.ToString().ToString())+"</item_level>\n");
+			xmlStr.Append("<item_level>"+Encrypt(playDataItem.Level.ToString())+"</item_level>\n");
 			xmlStr.Append("<item_count>"+Encrypt(playDataItem.count.ToString())+"</item_count>\n");
 			xmlStr.Append("</item>\n");
 		}
@@ -493,8 +493,8 @@ public class PlayerData : MonoBehaviour {
 				// than 1, and X5 requires a non-zero AddStar.
 				if(childTask.UseItemId!="0"){
 					// Enum.Parse accepts a member name or a number; an unknown name throws.
-					ITEMID itemId = (ITEMID)System.Enum.Parse(typeof(ITEMID),childTask.UseItemId);
-					switch(itemId){
+					ITEMID useItem = (ITEMID)System.Enum.Parse(typeof(ITEMID),childTask.UseItemId);
+					switch(useItem){
 					case ITEMID.GUN:
 						if(Item_Type== ItemType.CLOUDANDGUN ||Item_Type== ItemType.CLOUDANDGUNANDXIE ||Item_Type== ItemType.CLOUDANDMOTORANDGUN ||Item_Type== ItemType.CLOUDANDMOTORANDGUNANDXIE ||Item_Type== ItemType.GUN ||Item_Type== ItemType.GUNANDMOTOR ||Item_Type== ItemType.GUNANDMOTORANDXIE ||Item_Type== ItemType.GUNANDXIE){
 							playerDataTask.TaskCompliedNumber ++;
@@ -706,8 +706,8 @@ public class PlayerData : MonoBehaviour {
 		ICryptoTransform cTransform = rDel.CreateDecryptor();
 		// Malformed Base64 throws FormatException. A different key or damaged data usually throws
 		// CryptographicException on the padding check.
-		byte[] toEncryptArray = Convert.FromBase64String(toD);
-		byte[] resultArray = cTransform.TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length);
+		byte[] toDecryptArray = Convert.FromBase64String(toD);
+		byte[] resultArray = cTransform.TransformFinalBlock(toDecryptArray, 0, toDecryptArray.Length);
 		return System.Text.Encoding.UTF8.GetString(resultArray);
 	}
 }

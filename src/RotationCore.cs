@@ -15,8 +15,6 @@ public class RotationCore : MonoBehaviour {
 	private float distance_jinbi;
 	private bool isMove;
 
-	private static Dictionary<string,int> ee;
-
 	void Start () {
 	
 	}
